@@ -1,0 +1,17 @@
+public enum GP_GamesActivityResultCodes
+{
+	RESULT_OK = -1,
+	/// <summary>
+	/// Implicit after -1, so this is 0. Members after 10001 count up from 10002.
+	/// </summary>
+	RESULT_CANCELED,
+	RESULT_FIRST_USER = 1,
+	RESULT_RECONNECT_REQUIRED = 10001,
+	RESULT_SIGN_IN_FAILED,
+	RESULT_LICENSE_FAILED,
+	RESULT_APP_MISCONFIGURED,
+	RESULT_LEFT_ROOM,
+	RESULT_NETWORK_FAILURE,
+	RESULT_SEND_REQUEST_FAILED,
+	RESULT_INVALID_ROOM
+}

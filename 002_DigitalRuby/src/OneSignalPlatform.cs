@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Per-platform OneSignal calls. Every member returns void, including GetTags and IdsAvailable.
+/// </summary>
+public interface OneSignalPlatform {
+	void SetLogLevel(OneSignal.LOG_LEVEL logLevel, OneSignal.LOG_LEVEL visualLevel);
+	void RegisterForPushNotifications();
+	void SendTag(string tagName, string tagValue);
+	void SendTags(IDictionary<string, string> tags);
+	void GetTags();
+	void DeleteTag(string key);
+	void DeleteTags(IList<string> keys);
+	void OnApplicationPause(bool paused);
+	void IdsAvailable();
+	void FireNotificationReceivedEvent (string jsonString, OneSignal.NotificationReceived notificationReceived);
+}
