@@ -8,6 +8,7 @@ using UnityEngine;
 [Serializable]
 public partial class instantiate : MonoBehaviour
 {
+  public GameObject SpawnedParticle;
   public virtual void Start()
   {
   }

@@ -29,8 +29,8 @@ public class EndingManager : MonoBehaviour {
 			moveToTitle();
 		}
 
-		// Checks this object's own position, not the scrolling text.
-		if (this.transform.localPosition.y > showCloseBtnPos){
+		// The close button shows once the scrolling text passes showCloseBtnPos.
+		if (contentTextObj.transform.localPosition.y > showCloseBtnPos){
 			closeBtn.SetActive(true);
 		}
 	}
