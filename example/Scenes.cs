@@ -96,6 +96,12 @@ namespace Example
             g.SetActive(active);
             return g;
         }
+        // A template that the scripts Instantiate: kept under an inactive root, so it never runs itself.
+        static GameObject Prefab(string name, GameObject parent = null)
+        {
+            GameObject root = Engine.AllObjects().FirstOrDefault(g => g.name == "Prefabs" && g.transform.parent == null) ?? Obj("Prefabs", active: false);
+            return Obj(name, parent ?? root);
+        }
         static GameObject Ui(string name, GameObject parent = null, bool active = true)
         {
             GameObject g = new GameObject(name, typeof(RectTransform));
@@ -155,7 +161,11 @@ namespace Example
             if (c is Image) s += " sprite=" + (((Image)c).sprite == null ? "none" : ((Image)c).sprite.name) + " fill=" + ((Image)c).fillAmount.ToString("0.##");
             if (c is SpriteRenderer) s += " sprite=" + (((SpriteRenderer)c).sprite == null ? "none" : ((SpriteRenderer)c).sprite.name) + " color=" + ((SpriteRenderer)c).color;
             if (c is Button) s += ((Button)c).interactable ? " interactable" : " not interactable";
-            if (c is Transform) s += " scale=" + c.transform.localScale;
+            if (c is Transform) s += " scale=" + c.transform.localScale + " rotation=" + c.transform.eulerAngles;
+            if (c is Renderer) s += " layer=" + ((Renderer)c).sortingLayerName + " order=" + ((Renderer)c).sortingOrder;
+            if (c is Light) s += " intensity=" + ((Light)c).intensity.ToString("0.##");
+            if (c is Animator) s += ((Animator)c).GetBool("walk") ? " walk" : "";
+            if (c is ParticleSystem) s += ((ParticleSystem)c).isPlaying ? " playing" : " stopped";
             return s;
         }
     }

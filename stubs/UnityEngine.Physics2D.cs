@@ -90,7 +90,7 @@ namespace UnityEngine
         static LayerMask()
         {
             names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
-            names[8] = "Player"; names[9] = "Enemy"; names[10] = "GridBoxLayer"; names[11] = "Monster"; names[31] = "Wall";
+            names[8] = "Player"; names[10] = "GridBoxLayer"; names[11] = "Enemy"; names[31] = "Wall";
         }
         public int value;
         public static int NameToLayer(string name) { return Array.IndexOf(names, name); }

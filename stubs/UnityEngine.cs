@@ -111,7 +111,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
             if (activeInHierarchy && !Engine.building) Engine.Wake(c);
@@ -373,9 +373,20 @@ namespace UnityEngine
             int first = objects.Count;
             building = true;
             try { build(); } finally { building = false; }
-            foreach (GameObject g in objects.Skip(first).ToArray())
+            WakeNew(objects.Skip(first).ToArray());
+        }
+
+        // Wakes what was built silently; one already woken by an earlier Awake or OnEnable is left alone.
+        static void WakeNew(GameObject[] built)
+        {
+            foreach (GameObject g in built)
                 if (!g.destroyed && g.activeInHierarchy)
-                    foreach (Component c in g.components.ToArray()) if (!(c is Behaviour) || ((Behaviour)c).enabled) Wake(c); else if (c is MonoBehaviour) Call(c, "Awake", null);
+                    foreach (Component c in g.components.ToArray())
+                    {
+                        MonoBehaviour mb = c as MonoBehaviour;
+                        if (mb == null || started.Contains(mb) || pendingStart.Contains(mb)) continue;
+                        if (mb.enabled) Wake(mb); else { Call(mb, "Awake", null); pendingStart.Add(mb); }
+                    }
         }
 
         internal static void Destroy(Object o, float delay)
@@ -455,10 +466,7 @@ namespace UnityEngine
                 if (parent == null && !position.HasValue) { t.localPosition = source.transform.position; t.localRotation = source.transform.rotation; }
             }
             finally { building = false; }
-            if (copy.activeInHierarchy)
-                foreach (GameObject g in objects.Skip(first).ToArray())
-                    if (g.activeInHierarchy)
-                        foreach (Component c in g.components.ToArray()) if (!(c is Behaviour) || ((Behaviour)c).enabled) Wake(c); else if (c is MonoBehaviour) Call(c, "Awake", null);
+            if (copy.activeInHierarchy) WakeNew(objects.Skip(first).ToArray());
             return original is GameObject ? (Object)copy : (Object)map[original];
         }
 
@@ -476,7 +484,7 @@ namespace UnityEngine
                 map[c] = k;
             }
             Transform st = source.transform, t = g.transform;
-            t.children.Clear();
+            t.children = new List<Transform>();
             foreach (Transform child in st.children)
             {
                 GameObject cg = CloneObject(child.gameObject, map);
@@ -585,15 +593,16 @@ namespace UnityEngine
 
         static void RunStarts()
         {
-            while (pendingStart.Count > 0)
-            {
-                MonoBehaviour mb = pendingStart[0];
-                pendingStart.RemoveAt(0);
-                if (mb.destroyed) continue;
-                if (!mb.gameObject.activeInHierarchy || !mb.enabled) { pendingStart.Add(mb); if (pendingStart.All(x => !x.gameObject.activeInHierarchy || !x.enabled)) break; continue; }
-                started.Add(mb);
-                Call(mb, "Start", null);
-            }
+            pendingStart.RemoveAll(mb => mb.destroyed);
+            List<MonoBehaviour> ready;
+            while ((ready = pendingStart.Where(mb => mb.enabled && mb.gameObject.activeInHierarchy).ToList()).Count > 0)
+                foreach (MonoBehaviour mb in ready)
+                {
+                    pendingStart.Remove(mb);
+                    if (mb.destroyed || started.Contains(mb)) continue;
+                    started.Add(mb);
+                    Call(mb, "Start", null);
+                }
         }
 
         static IEnumerable<MonoBehaviour> Live()

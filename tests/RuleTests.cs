@@ -3,11 +3,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
+    [Collection("engine")]
     public class RuleTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
@@ -61,6 +63,58 @@ namespace Tests
             Assert.Equal("Next", built);
             Assert.Equal("Next", Application.loadedLevelName);
             Engine.Output = Console.WriteLine;
+        }
+    }
+}
+
+namespace Tests
+{
+    [Collection("engine")]
+    public class PathAndDialogueRuleTests
+    {
+        // A grid from rows of text, top row first: '#' a wall, '.' free.
+        static MyPathNode[,] Grid(params string[] rows)
+        {
+            var grid = new MyPathNode[rows[0].Length, rows.Length];
+            for (int y = 0; y < rows.Length; y++)
+                for (int x = 0; x < rows[0].Length; x++)
+                    grid[x, y] = new MyPathNode { X = x, Y = y, IsWall = rows[y][x] == '#' };
+            return grid;
+        }
+
+        [Fact]
+        public void SolverFindsPathAroundWallsStartFirstOrNull()
+        {
+            var grid = Grid(
+                ".#...",
+                ".#.#.",
+                "...#.");
+            var path = new PlayerAStar.MySolver<MyPathNode, object>(grid).Search(new Vector2(0, 0), new Vector2(4, 0), null);
+            Assert.NotNull(path);
+            var cells = path.Select(n => n.X + "," + n.Y).ToList();
+            Assert.Equal("0,0", cells.First());
+            Assert.Equal("4,0", cells.Last());
+            Assert.DoesNotContain(path, n => n.IsWall);
+            Assert.Equal(9, cells.Count);   // down, across under the first wall, up and over
+            var cut = Grid("..#..", "..#..");
+            Assert.Null(new EnemyAStar.MySolver<MyPathNode, object>(cut).Search(new Vector2(0, 0), new Vector2(4, 1), null));
+        }
+
+        [Fact]
+        public void DialogueRaisesStartChangesEventsThenEndOnce()
+        {
+            Engine.Reset();
+            var d = new GameObject("d").AddComponent<Dialogue>();
+            d.dialogues.Add(new DialogueModel { name = "Leo", message = "a" });
+            d.dialogues.Add(new DialogueModel { name = "Lucy", message = "b", event_key = "ShakeScreen" });
+            var log = new List<string>();
+            d.OnStart += () => log.Add("start");
+            d.OnDialogueChanged += m => log.Add(m.name);
+            d.OnEvent += e => log.Add(e);
+            d.OnEnd += () => log.Add("end");
+            d.Play(); d.Next(); d.Next(); d.Next();
+            Assert.Equal(new[] { "start", "Leo", "Lucy", "ShakeScreen", "end" }, log);
+            Engine.Reset();
         }
     }
 }

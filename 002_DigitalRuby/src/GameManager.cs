@@ -622,7 +622,7 @@ public partial class GameManager : MonoBehaviour {
 	public GameObject blackBox2_knight3;
 
 	[Header("isDisabledKnight_magic")]
-	public bool isDisabledKnight1_magic1 = true;
+	public bool isDisabledKnight1_magic1;
 	public bool isDisabledKnight1_magic2;
 	public bool isDisabledKnight2_magic1;
 	public bool isDisabledKnight2_magic2;

@@ -1,0 +1,55 @@
+// The scene table: the Loading scene, and what `add TYPE` puts beside the loose scripts (the
+// components and objects their code reaches for, as their scenes would have them).
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void Build_Loading()
+        {
+            MainCamera();
+            Obj("Loading").With<Loading>();
+        }
+
+        static partial void AddExtras(GameObject g, Type type)
+        {
+            switch (type.Name)
+            {
+                case "JSUseExample": g.With<PlayServiceConnection>(); break;
+                case "instantiate":
+                    GameObject particle = Prefab("SpawnedParticle");
+                    particle.With<ParticleSystem>();
+                    g.With<instantiate>(i => i.SpawnedParticle = particle);
+                    break;
+                case "KnightsWalkingScript": g.With<Animator>(); break;
+                case "flickering": g.With<Light>(l => l.intensity = 2); break;
+                case "StarSound": g.With<StarSound>(s => s.Game = UnityEngine.Object.FindObjectOfType<GameManager>()); break;
+                case "CFX_ShurikenThreadFix": Obj("Particle", g).With<ParticleSystem>(); break;
+                case "LayerOrderSprite": g.With<SpriteRenderer>(); break;
+                case "ParticleRenderTop":
+                case "ParticleSorting":
+                case "GUITextSorting": g.With<ParticleSystem>(); g.With<ParticleSystemRenderer>(); break;
+                case "TextSorting": g.With<CanvasRenderer>(); g.With<MeshRenderer>(); break;
+                case "SpriteRotator":
+                    // A turret: it sees monsters in its trigger circle and fires shots that follow them.
+                    g.With<SpriteRenderer>();
+                    g.With<CircleCollider2D>(c => { c.isTrigger = true; c.radius = 4; });
+                    g.With<Rigidbody2D>(r => r.isKinematic = true);
+                    GameObject fire = Prefab("Fire");
+                    fire.With<SpriteRenderer>();
+                    fire.With<FireFollow>(f => f.speed = 4);
+                    g.With<SpriteRotator>(r =>
+                    {
+                        r.sprites = new Sprite[8];
+                        r.angleOfSprites = new float[] { 0, 45, 90, 135, 180, -135, -90, -45 };
+                        r.speed = 1;
+                        r.fireObject = fire;
+                    });
+                    break;
+            }
+        }
+    }
+}
