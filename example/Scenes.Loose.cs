@@ -1,6 +1,7 @@
 // The scene table: the Loading scene, and what `add TYPE` puts beside the loose scripts (the
 // components and objects their code reaches for, as their scenes would have them).
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,13 @@ namespace Example
                     GameObject particle = Prefab("SpawnedParticle");
                     particle.With<ParticleSystem>();
                     g.With<instantiate>(i => i.SpawnedParticle = particle);
+                    break;
+                case "AdsTest": g.name = "AdsTwoCap"; break;
+                case "FuncAdsBtn": if (GameObject.Find("AdsTwoCap") == null) Obj("AdsTwoCap").With<AdsTest>(); break;
+                case "AdsStateLogScript": g.With<Text>(); break;
+                case "AdManager":
+                    GuiFreeCoin free = Engine.AllObjects().Select(o => o.GetComponent<GuiFreeCoin>()).FirstOrDefault(c => c != null);
+                    g.With<AdManager>(a => a.guiFreeCoinObj = free == null ? null : free.gameObject);
                     break;
                 case "KnightsWalkingScript": g.With<Animator>(); break;
                 case "flickering": g.With<Light>(l => l.intensity = 2); break;
