@@ -32,6 +32,8 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            // A transform cannot become its own parent or a child of its own child: Unity leaves it where it is.
+            for (Transform a = p; (object)a != null; a = a.parentRef) if ((object)a == this) return;
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
             if (parentRef != null) parentRef.children.Remove(this);

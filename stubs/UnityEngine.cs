@@ -239,7 +239,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, rate = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
+            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, first = Time.time + time, rate = repeatRate });
         }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
@@ -293,7 +293,8 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due, rate;
+            public float due, rate, first;
+            public int count;
         }
 
         internal static void Register(GameObject g) { objects.Add(g); }
@@ -479,6 +480,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 Component k = (Component)CloneMemberwise(c);
+                if (k is MonoBehaviour) ResetUnserialized(k);
                 k.gameObjectRef = g;
                 g.components.Add(k);
                 map[c] = k;
@@ -503,6 +505,23 @@ namespace UnityEngine
             return k;
         }
         static int idCounter;
+
+        // Unity's Instantiate copies the fields it serializes (public or [SerializeField], of a type it
+        // can serialize); every other field of a script starts as in a new instance of it.
+        static void ResetUnserialized(Component k)
+        {
+            object fresh = null;
+            for (Type type = k.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType)))
+                        f.SetValue(k, f.GetValue(fresh ?? (fresh = Activator.CreateInstance(k.GetType(), true))));
+        }
+        static bool Serializable(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t));
+        }
 
         static void Remap(Component c, Dictionary<object, object> map)
         {
@@ -665,7 +684,7 @@ namespace UnityEngine
                 if (!invokes.Contains(i)) continue;
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 if (Time.time + 1e-5f < i.due) continue;
-                if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
+                if (i.rate > 0) i.due = i.first + ++i.count * i.rate; else invokes.Remove(i);
                 if (!i.owner.gameObject.activeInHierarchy && i.rate > 0) continue;
                 MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }

@@ -43,8 +43,8 @@ public class TextGateCounter : MonoBehaviour {
 		if(isFirstWave == false)
 		{
 			//invoke 방식으로 isFirstWave 플래그 넘길 시 문제가 생김
-			InvokeRepeating("gateCounter", 0f, 1.0f);
 			Invoke("hideGameObject", durationTime);
+			InvokeRepeating("gateCounter", 0f, 1.0f);
 		}
 		else if(isFirstWave == true)
 		{
