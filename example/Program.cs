@@ -96,11 +96,12 @@ namespace Example
             Component c = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>())
                 .FirstOrDefault(x => x.GetType().Name == typeName && (!(x is Behaviour) || ((Behaviour)x).enabled));
             if (c == null) { Console.WriteLine("no active " + typeName); return; }
+            // A parameter left out takes its default, as the inspector's wiring would.
             MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= (arg == null ? 0 : 1) && x.GetParameters().Skip(arg == null ? 0 : 1).All(p => p.IsOptional));
             if (m == null) { Console.WriteLine("no method " + target); return; }
-            object[] args = null;
-            if (arg != null) args = new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            object[] args = m.GetParameters().Select(p => p.DefaultValue).ToArray();
+            if (arg != null) args[0] = Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
             m.Invoke(c, args);
         }
     }

@@ -43,6 +43,9 @@ namespace Example
                 case "TextSorting": g.With<CanvasRenderer>(); g.With<MeshRenderer>(); break;
                 case "SpriteRotator":
                     // A turret: it sees monsters in its trigger circle and fires shots that follow them.
+                    // In a stage it stands by gate 1, a tile above its corridor and two tiles in.
+                    GameObject gate = GameObject.Find("monGate1");
+                    if (gate != null) g.transform.position = gate.transform.position + new Vector3(-1.74f, 0.87f, 0);
                     g.With<SpriteRenderer>();
                     g.With<CircleCollider2D>(c => { c.isTrigger = true; c.radius = 4; });
                     g.With<Rigidbody2D>(r => r.isKinematic = true);

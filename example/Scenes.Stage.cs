@@ -295,12 +295,22 @@ namespace Example
             }));
             wire(game.guiItemShop.With<GuiItemShop>(s => { s.Game = game; s.canvasNotEnoughCoin = notCoin; }));
             wire(coinShop.With<GuiCoinShop>(s => { s.Game = game; s.canvasNotEnoughGem = notGem; s.canvasUpgrade = game.guiUpgrade; s.canvasItemShop = game.guiItemShop; }));
+            StageAds(game);
 
             if (n == 0)
             {
                 GameObject tutorial = Ui("Canvas_tutorial", canvas);
-                wire(tutorial.With<GuiTutorial>(t => t.Game = game));
-                foreach (Transform t in tutorial.transform) { t.gameObject.SetActive(false); Label("Text_" + t.name, t.gameObject, t.name); }
+                // player1 is the knight in play (Update finds it by its tag); each step's button has a hand
+                // that bobs at it: sideways where it points at a tile, up and down at a button.
+                wire(tutorial.With<GuiTutorial>(t => { t.Game = game; t.player1 = game.knight1; }));
+                foreach (Transform t in tutorial.transform)
+                {
+                    t.gameObject.SetActive(false); Label("Text_" + t.name, t.gameObject, t.name);
+                    if (!t.name.StartsWith("btn")) continue;
+                    GameObject hand = Ui("hand", t.gameObject);
+                    hand.With<Image>();
+                    if (t.name == "btnMoveKnight" || t.name.StartsWith("btnSetItem")) hand.With<BtnTutorialHandLeftRight>(); else hand.With<BtnTutorialHandUpDown>();
+                }
             }
         }
     }

@@ -166,6 +166,9 @@ namespace Example
             if (c is Light) s += " intensity=" + ((Light)c).intensity.ToString("0.##");
             if (c is Animator) s += ((Animator)c).GetBool("walk") ? " walk" : "";
             if (c is ParticleSystem) s += ((ParticleSystem)c).isPlaying ? " playing" : " stopped";
+            if (c is AudioSource) s += ((AudioSource)c).isPlaying ? " playing" : " stopped";
+            if (c is AudioSource && ((AudioSource)c).lastOneShot != null) s += " last=" + ((AudioSource)c).lastOneShot.name;
+            if (c is Camera) s += " size=" + ((Camera)c).orthographicSize.ToString("0.##");
             return s;
         }
     }

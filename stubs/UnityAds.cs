@@ -1,10 +1,13 @@
 // Stand-in for the Unity Ads plug-in (UnityEngine.Advertisements): Advertisement, ShowOptions and
 // ShowResult. Supported always; ready once initialised. Show prints "ad ZONE" ("ad default" for a
-// null zone), is showing until the next frame and then reports the result to the callback:
+// null zone), is showing for two frames and then reports the result to the callback:
 // Finished, or Failed if nothing was initialised. A test may set Advertisement.NextResult to make
-// the next shown ad end Skipped or Failed; it goes back to Finished after that ad.
+// the next shown ad end Skipped or Failed; it goes back to Finished after that ad. As on Android,
+// where the ad plays in its own activity, the game is sent OnApplicationPause(true) on the frame
+// after Show and OnApplicationPause(false) when the ad closes, just before the callback.
 using System;
 using System.Collections;
+using System.Linq;
 
 namespace UnityEngine.Advertisements
 {
@@ -72,9 +75,19 @@ namespace UnityEngine.Advertisements
         static IEnumerator Finish(ShowResult result, ShowOptions options)
         {
             yield return null;
+            ApplicationPause(true);
+            yield return null;
             showing = false;
+            ApplicationPause(false);
             if (options != null && options.resultCallback != null)
                 options.resultCallback(result);
+        }
+
+        // OnApplicationPause to every active object, as the player sends it when its activity pauses or resumes.
+        static void ApplicationPause(bool paused)
+        {
+            foreach (GameObject g in Engine.AllObjects().Where(g => g.activeInHierarchy).ToArray())
+                g.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
         }
     }
 

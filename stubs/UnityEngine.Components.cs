@@ -36,6 +36,7 @@ namespace UnityEngine
             for (Transform a = p; (object)a != null; a = a.parentRef) if ((object)a == this) return;
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
+            Engine.version++;
             if (parentRef != null) parentRef.children.Remove(this);
             parentRef = p;
             if (p != null) p.children.Add(this);
@@ -191,8 +192,10 @@ namespace UnityEngine
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
         public void UnPause() { playing = true; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
+        // The last clip played as a one-shot is kept (the stand-in plays nothing), so a tester can see it.
+        public AudioClip lastOneShot;
+        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
+        public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
 

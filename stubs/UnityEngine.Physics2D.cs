@@ -181,14 +181,13 @@ namespace UnityEngine
             foreach (Rigidbody2D rb in Engine.ActiveObjects().SelectMany(g => g.GetComponents<Rigidbody2D>()).ToArray()) rb.Step(dt);
             var colliders = All(-1).ToArray();
             var now = new HashSet<Tuple<Collider2D, Collider2D>>();
-            for (int i = 0; i < colliders.Length; i++)
-                for (int j = 0; j < colliders.Length; j++)
+            foreach (Collider2D a in colliders.Where(c => c.isTrigger))
+                foreach (Collider2D b in colliders)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    if (i == j || a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
+                    if (a.gameObject == b.gameObject) continue;
                     if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
                     if (ignored.Contains(a.gameObject.layer * 32L + b.gameObject.layer)) continue;
-                    if (a.Overlaps(b)) now.Add(Tuple.Create(a, b));
+                    if (a.Overlaps(b)) { now.Add(Tuple.Create(a, b)); now.Add(Tuple.Create(b, a)); }
                 }
             foreach (var p in now)
                 Send(p.Item1, touching.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D", p.Item2);

@@ -104,6 +104,7 @@ namespace UnityEngine
             if (activeSelfFlag == value || destroyed) return;
             bool was = activeInHierarchy;
             activeSelfFlag = value;
+            Engine.version++;
             bool now = activeInHierarchy;
             if (!was && now) Engine.Activate(this);
             else if (was && !now) Engine.Deactivate(this);
@@ -276,7 +277,7 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static bool building;
         static string pendingScene;
         static float fixedAccumulator;
@@ -297,13 +298,21 @@ namespace UnityEngine
             public int count;
         }
 
-        internal static void Register(GameObject g) { objects.Add(g); }
-        internal static IEnumerable<GameObject> ActiveObjects() { return objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy); }
+        internal static void Register(GameObject g) { objects.Add(g); version++; }
+        // The active objects, kept until something is created, destroyed, switched or moved in the hierarchy.
+        internal static int version;
+        static int activeVersion = -1;
+        static GameObject[] activeCache;
+        internal static GameObject[] ActiveObjects()
+        {
+            if (activeVersion != version) { activeCache = objects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray(); activeVersion = version; }
+            return activeCache;
+        }
         public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed); }
 
         internal static MethodInfo FindMethod(Type type, string name, object arg)
         {
-            string key = type.FullName + "." + name + (arg == null ? "" : "/1");
+            var key = (type, name, arg != null);
             MethodInfo m;
             if (methodCache.TryGetValue(key, out m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -399,6 +408,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object o)
         {
             if ((object)o == null || o.destroyed) return;
+            version++;
             GameObject g = o as GameObject;
             if (g != null)
             {
@@ -466,7 +476,7 @@ namespace UnityEngine
                 if (rotation.HasValue) t.rotation = rotation.Value;
                 if (parent == null && !position.HasValue) { t.localPosition = source.transform.position; t.localRotation = source.transform.rotation; }
             }
-            finally { building = false; }
+            finally { building = false; version++; }
             if (copy.activeInHierarchy) WakeNew(objects.Skip(first).ToArray());
             return original is GameObject ? (Object)copy : (Object)map[original];
         }
@@ -554,6 +564,12 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
+            // As in Unity: an inactive object cannot start a coroutine (the body never runs).
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.gameObject.name + "' is inactive!");
+                return null;
+            }
             Coroutine co = new Coroutine { owner = owner, methodName = name };
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -626,7 +642,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Live()
         {
-            foreach (GameObject g in objects.ToArray())
+            foreach (GameObject g in ActiveObjects())
                 if (!g.destroyed && g.activeInHierarchy)
                     foreach (Component c in g.components.ToArray())
                     {
@@ -653,13 +669,17 @@ namespace UnityEngine
             RunStarts();
             fixedAccumulator += Time.deltaTime;
             float fixedTime = Time.time;
+            float frameDelta = Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
+                // As in Unity, Time.deltaTime reads the fixed step inside FixedUpdate.
+                Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
                 ResumeCoroutines(c => c.waitingOn is WaitForFixedUpdate);
                 RunStarts();
+                Time.deltaTime = frameDelta;
             }
             Input.BeginFrame();
             RunStarts();
@@ -751,10 +771,10 @@ namespace UnityEngine
         // Clears all state: for a fresh start of the game in the same process (tests).
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+            foreach (GameObject g in objects.ToArray()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingStart.Clear(); started.Clear();
             pendingDestroy.Clear(); asyncLoads.Clear(); finishing.Clear();
-            pendingScene = null; fixedAccumulator = 0; QuitRequested = false;
+            pendingScene = null; fixedAccumulator = 0; QuitRequested = false; version++;
             Time.Reset(); Input.Reset(); Physics2D.Reset();
             Application.loadedLevelName = ""; Application.loadedLevel = -1;
         }

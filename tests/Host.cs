@@ -12,6 +12,16 @@ namespace Tests
         public readonly string Save = Path.Combine(Path.GetTempPath(), "knights-" + Guid.NewGuid().ToString("N"));
         public string Output = "";
 
+        // A save past its first start, in normal mode, with these keys set ("key=type:value").
+        public static Host Saved(params string[] keys)
+        {
+            var h = new Host().Run("wait 1");
+            h.Write("_IntroState", "int:1");
+            h.Write("_gamePlayMode", "int:1");
+            foreach (string k in keys) h.Write(k.Split('=')[0], k.Split('=')[1]);
+            return h;
+        }
+
         public Host Run(string commands, params string[] args)
         {
             var psi = new ProcessStartInfo("dotnet")

@@ -118,3 +118,34 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    [Collection("engine")]
+    public class AdRuleTests
+    {
+        // The stage built in this process by the host's scene table, on a save made by the host.
+        [Theory]
+        [InlineData(UnityEngine.Advertisements.ShowResult.Skipped, false)]
+        [InlineData(UnityEngine.Advertisements.ShowResult.Failed, false)]
+        [InlineData(UnityEngine.Advertisements.ShowResult.Finished, true)]
+        public void FreeCoinIsGrantedOnlyWhenTheAdFinished(UnityEngine.Advertisements.ShowResult result, bool granted)
+        {
+            var h = StageTests.AtStage(8);
+            Engine.Reset();
+            Engine.Output = _ => { };
+            Application.persistentDataPath = h.Save;
+            Engine.SceneBuilder = Example.Scenes.Build;
+            Engine.LoadScene("Stage_8");
+            for (int i = 0; i < 60; i++) Engine.Step();
+            UnityEngine.Object.FindObjectOfType<TextGateCounter>().setZeroToStart();
+            for (int i = 0; i < 30 * 60; i++) Engine.Step();     // the knights fall: the defeat panel
+            UnityEngine.Advertisements.Advertisement.NextResult = result;
+            UnityEngine.Object.FindObjectOfType<GameManager>().getFeeCoin();
+            for (int i = 0; i < 30 * 70; i++) Engine.Step();
+            Assert.Equal(granted, ES2.Load<int>("_currentCoin") >= 800);
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+    }
+}

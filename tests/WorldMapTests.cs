@@ -6,20 +6,10 @@ namespace Tests
 {
     public class WorldMapTests
     {
-        // A save past its first start, with these keys set ("key=type:value").
-        static Host Saved(params string[] keys)
-        {
-            var h = new Host().Run("wait 1");
-            h.Write("_IntroState", "int:1");
-            h.Write("_gamePlayMode", "int:1");
-            foreach (string k in keys) h.Write(k.Split('=')[0], k.Split('=')[1]);
-            return h;
-        }
-
         [Fact]
         public void WorldMapShowsSaveUnlocksAndEntersStages()
         {
-            var h = Saved("_currentCoin=int:1000", "_currentGem=int:50", "_normalStage=int:3", "_nstarsStage1=int:3", "_nstarsStage2=int:2");
+            var h = Host.Saved("_currentCoin=int:1000", "_currentGem=int:50", "_normalStage=int:3", "_nstarsStage1=int:3", "_nstarsStage2=int:2");
             h.Run("wait 4;press TitleManager.moveToWorldMap 1;wait 3;show");
             Assert.Equal(new[] { "Splash", "Title", "PreLoading", "WorldMap" }, h.Scenes());
             Assert.Contains("Text_coin: 1000", h.Output);
@@ -49,7 +39,7 @@ namespace Tests
         [Fact]
         public void RateUsPopUpShowsAtStageEightUntilReviewed()
         {
-            var h = Saved("_normalStage=int:8", "_reviewState=bool:false").Run("wait 1", "WorldMap");
+            var h = Host.Saved("_normalStage=int:8", "_reviewState=bool:false").Run("wait 1", "WorldMap");
             Assert.Contains("popup Rate Us", h.Output);
             Assert.Contains("REMIND", h.Output);
             Assert.Equal("false", h["_reviewState"]);
@@ -60,7 +50,7 @@ namespace Tests
         [Fact]
         public void UpgradeSpendsCoinsForTheNextStatOrShowsNotEnough()
         {
-            var h = Saved("_currentCoin=int:1000").Run("wait 0.1;press LevelManager.showUpgrade;wait 0.1;press GuiUpgrade.upgradePower;wait 0.1;show", "WorldMap");
+            var h = Host.Saved("_currentCoin=int:1000").Run("wait 0.1;press LevelManager.showUpgrade;wait 0.1;press GuiUpgrade.upgradePower;wait 0.1;show", "WorldMap");
             Assert.Equal("1", h["_levelPlayer1Power"]);
             Assert.Equal("275", h["_player1Power"]);
             Assert.Equal("900", h["_currentCoin"]);
@@ -72,7 +62,7 @@ namespace Tests
             Assert.Equal("50", h["_currentCoin"]);
             Assert.Equal("1", h["_levelPlayer1Power"]);
 
-            var k2 = Saved("_currentCoin=int:1000", "_normalStage=int:8", "_reviewState=bool:true")
+            var k2 = Host.Saved("_currentCoin=int:1000", "_normalStage=int:8", "_reviewState=bool:true")
                 .Run("wait 0.1;press LevelManager.showUpgrade;wait 0.1;show btnTap2;press GuiUpgrade.updateDisplayStats 2;press GuiUpgrade.upgradePower;show", "WorldMap");
             Assert.Matches("btnTap2 at \\([^)]*\\) active", k2.Output);
             Assert.Contains("Upgrade Lightning Bolt", k2.Output);
@@ -82,7 +72,7 @@ namespace Tests
         [Fact]
         public void ItemShopBuysEachItemOrSendsToCoinShop()
         {
-            var h = Saved("_currentCoin=int:5000").Run("wait 0.1;press LevelManager.showItemShop;wait 0.1;" +
+            var h = Host.Saved("_currentCoin=int:5000").Run("wait 0.1;press LevelManager.showItemShop;wait 0.1;" +
                 string.Join(";", Enumerable.Range(1, 10).Select(i => "press GuiItemShop.buyItem " + i)), "WorldMap");
             Assert.Equal("2750", h["_currentCoin"]);
             Assert.Equal("11", h["_itemTrap"]);
@@ -100,7 +90,7 @@ namespace Tests
         [Fact]
         public void CoinShopTradesGemsAndGemPacksStayUnpaid()
         {
-            var h = Saved("_currentCoin=int:100", "_currentGem=int:100").Run("wait 0.1;press LevelManager.showCoinShop;wait 0.1;press GuiCoinShop.buyCurrency 2;" +
+            var h = Host.Saved("_currentCoin=int:100", "_currentGem=int:100").Run("wait 0.1;press LevelManager.showCoinShop;wait 0.1;press GuiCoinShop.buyCurrency 2;" +
                 "press GuiCoinShop.buyCurrency 2;wait 0.1;show Canvas_notEnoughGem;press GuiNotEnoughGem.enterGemShop;wait 0.1;press GuiCoinShop.buyCurrency 1;wait 0.2", "WorldMap");
             Assert.Equal("1200", h["_currentCoin"]);
             Assert.Equal("40", h["_currentGem"]);
@@ -112,7 +102,7 @@ namespace Tests
         [Fact]
         public void DialoguePlaysInTheDeviceLanguageThenRoutes()
         {
-            var h = Saved().Run("wait 0.1;press LevelManager.loadLevelStage 0;wait 3;show;show avatarLeo;press DialogueNextScript.nextDialogue;show;show avatarLucy;press DialogueNextScript.nextDialogue;wait 3", "WorldMap");
+            var h = Host.Saved().Run("wait 0.1;press LevelManager.loadLevelStage 0;wait 3;show;show avatarLeo;press DialogueNextScript.nextDialogue;show;show avatarLucy;press DialogueNextScript.nextDialogue;wait 3", "WorldMap");
             Assert.Contains("Text_name: Leo", h.Output);
             Assert.Contains("Text_name: Lucy", h.Output);
             Assert.Matches("avatarLeo at \\([^)]*\\) active", h.Output);
