@@ -620,7 +620,7 @@ namespace UnityEngine
         {
             object w = co.waitingOn;
             if (w == null || w is int || w is float || w is bool || w is string) return true;
-            if (w is WaitForSeconds) return Time.time >= co.resumeAt - 1e-5f;
+            if (w is WaitForSeconds) return Time.time >= co.resumeAt - 1e-4f;
             if (w is Coroutine) return ((Coroutine)w).done;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             return false;
@@ -664,7 +664,8 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.elapsed += Time.deltaTime;
+            Time.time = (float)Time.elapsed;
             Time.timeSinceLevelLoad += Time.deltaTime;
             RunStarts();
             fixedAccumulator += Time.deltaTime;
@@ -703,7 +704,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(i)) continue;
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (Time.time + 1e-5f < i.due) continue;
+                if (Time.time + 1e-4f < i.due) continue;
                 if (i.rate > 0) i.due = i.first + ++i.count * i.rate; else invokes.Remove(i);
                 if (!i.owner.gameObject.activeInHierarchy && i.rate > 0) continue;
                 MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
@@ -715,7 +716,7 @@ namespace UnityEngine
         static void RunDestroys()
         {
             foreach (var p in pendingDestroy.ToArray())
-                if (p.Value <= Time.time + 1e-5f) { pendingDestroy.Remove(p); DestroyNow(p.Key); }
+                if (p.Value <= Time.time + 1e-4f) { pendingDestroy.Remove(p); DestroyNow(p.Key); }
         }
 
         internal static void RequestScene(string name) { pendingScene = name; }
@@ -783,6 +784,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime, time, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+        internal static double elapsed;     // Time.time, summed without the float's drift
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
@@ -790,7 +792,7 @@ namespace UnityEngine
         public static float fixedTime { get { return time; } }
         internal static void Reset()
         {
-            deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+            deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0; elapsed = 0;
             timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }
