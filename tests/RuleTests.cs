@@ -149,3 +149,72 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    [Collection("engine")]
+    public class StageRuleTests
+    {
+        [Fact]
+        public void CsvParsingFillsTheWallMapFromTheStageMap()
+        {
+            Engine.Reset();
+            var g = new GameObject("GameManager");
+            g.SetActive(false);
+            var game = g.AddComponent<GameManager>();
+            game.gridWidth = 12; game.gridHeight = 10;
+            Assert.True(g.AddComponent<CSVParsing>().readMapData(1));
+            string[] rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "map_1.csv"));
+            for (int r = 0; r < 10; r++)
+                for (int c = 0; c < 12; c++)
+                    Assert.Equal(int.Parse(rows[r].Split(',')[c]), game.wallMap[r, c]);
+            Engine.Reset();
+        }
+
+        // The rate-us pop-up's answer: RATED and DECLINED stop it for good (RATED opens the store), REMIND does not.
+        [Theory]
+        [InlineData(AndroidDialogResult.RATED, true, true)]
+        [InlineData(AndroidDialogResult.DECLINED, true, false)]
+        public void RateUsAnswerIsHandled(AndroidDialogResult answer, bool reviewed, bool store)
+        {
+            var h = Host.Saved("_normalStage=int:8", "_reviewState=bool:false");
+            Engine.Reset();
+            var lines = new List<string>();
+            Engine.Output = lines.Add;
+            Application.persistentDataPath = h.Save;
+            Engine.SceneBuilder = Example.Scenes.Build;
+            AndroidRateUsPopUp.NextResult = answer;
+            Engine.LoadScene("WorldMap");
+            for (int i = 0; i < 10; i++) Engine.Step();
+            Assert.Contains(lines, l => l.StartsWith("popup Rate Us"));
+            Assert.Equal(reviewed, ES2.Load<bool>("_reviewState"));
+            Assert.Equal(store, lines.Any(l => l.StartsWith("url ")));
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+
+        // Stars by the share of knights alive at the clear: a third or less 1, two thirds or less 2, else 3.
+        [Theory]
+        [InlineData(1, 1)]
+        [InlineData(2, 2)]
+        [InlineData(3, 3)]
+        public void StarsFollowTheKnightsLeft(int alive, int stars)
+        {
+            var h = StageTests.AtStage(15);
+            Engine.Reset();
+            Engine.Output = _ => { };
+            Application.persistentDataPath = h.Save;
+            Engine.SceneBuilder = Example.Scenes.Build;
+            Engine.LoadScene("Stage_15");
+            for (int i = 0; i < 30; i++) Engine.Step();
+            var game = UnityEngine.Object.FindObjectOfType<GameManager>();
+            Assert.Equal(3, game.originKnightSumCount);
+            game.knightSumCount = alive;
+            typeof(GameManager).GetMethod("stageClear", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(game, null);
+            Assert.Equal(stars, ES2.Load<int>("_nstarsStage15"));
+            Assert.Equal(16, ES2.Load<int>("_normalStage"));
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+    }
+}
