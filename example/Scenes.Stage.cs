@@ -44,19 +44,6 @@ namespace Example
                 foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(ParticleSystem) && f.GetValue(c) == null))
                     f.SetValue(c, fx(f.Name, c.gameObject));
             };
-            // A window's widgets: each public Text, Button, Image, ParticleSystem or GameObject field left null
-            // gets a child of that name (a label, a button, an image, a particle system, an image).
-            Action<Component> wire = c =>
-            {
-                foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.GetValue(c) == null))
-                {
-                    if (f.FieldType == typeof(Text)) f.SetValue(c, Label(f.Name, c.gameObject));
-                    else if (f.FieldType == typeof(Button)) f.SetValue(c, Btn(f.Name, c.gameObject));
-                    else if (f.FieldType == typeof(Image)) f.SetValue(c, Ui(f.Name, c.gameObject).With<Image>());
-                    else if (f.FieldType == typeof(ParticleSystem)) f.SetValue(c, fx(f.Name, c.gameObject));
-                    else if (f.FieldType == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c.gameObject).With<Image>().gameObject);
-                }
-            };
             Func<GameObject, GameObject> bars = parent =>
             {
                 foreach (string b in new[] { "powerBar_black", "powerBar_green", "powerBar" }) Obj(b, parent).With<SpriteRenderer>();
@@ -257,7 +244,7 @@ namespace Example
             Label("Text_victory", victory, "VICTORY");
             game.guiVictoryBtnFreeCoinManagement = Btn("btnFreeCoinManager", victory).gameObject;
             game.guiVictoryBtnFreeCoinManagement.With<TimedRewardsInterface>(t => t.btnClaim = game.guiVictoryBtnFreeCoinManagement.GetComponent<Button>());
-            wire(victory.With<GuiVictory>(v =>
+            WireWidgets(victory.With<GuiVictory>(v =>
             {
                 v.Game = game;
                 v.btnFreeCoinManager = game.guiVictoryBtnFreeCoinManagement;
@@ -271,10 +258,10 @@ namespace Example
             Label("Text_defeat", game.guiDefeat, "DEFEAT");
             game.guiDefeat.With<TimedRewardsInterface>(t => t.btnClaim = Btn("btnFreeCoin", game.guiDefeat));
             game.guiHelp = Ui("Canvas_help", canvas, false);
-            wire(game.guiHelp.With<GuiHelp>(h => h.Game = game));
+            WireWidgets(game.guiHelp.With<GuiHelp>(h => h.Game = game));
             foreach (Transform t in game.guiHelp.transform) { t.gameObject.SetActive(false); Label("Text_" + t.name, t.gameObject, t.name.Substring(4)); }
             game.guiFreeCoin = Ui("Canvas_freeCoin", canvas, false);
-            wire(game.guiFreeCoin.With<GuiFreeCoin>(f => { f.Game = game; f.guiVictory = victory; f.guiFreeCoinObj = game.guiFreeCoin; }));
+            WireWidgets(game.guiFreeCoin.With<GuiFreeCoin>(f => { f.Game = game; f.guiVictory = victory; f.guiFreeCoinObj = game.guiFreeCoin; }));
             GameObject notCoin = Ui("Canvas_notEnoughCoin", canvas, false), notGem = Ui("Canvas_notEnoughGem", canvas, false);
             GameObject coinShop = Ui("Canvas_coinShop", canvas, false);
             game.guiItemShop = Ui("Canvas_itemShop", canvas, false);
@@ -283,7 +270,7 @@ namespace Example
             notCoin.With<GuiNotEnoughCoin>(p => { p.Game = game; p.canvasNotEnoughCoin = notCoin; p.canvasCoinshop = coinShop; });
             notGem.With<GuiNotEnoughGem>(p => { p.Game = game; p.canvasNotEnoughGem = notGem; p.canvasCoinshop = coinShop; });
             game.guiUpgrade.With<UpgradeStatManager>();
-            wire(game.guiUpgrade.With<GuiUpgrade>(u =>
+            WireWidgets(game.guiUpgrade.With<GuiUpgrade>(u =>
             {
                 u.Game = game; u.canvasNotEnoughCoin = notCoin;
                 foreach (FieldInfo f in typeof(GuiUpgrade).GetFields().Where(f => f.Name.StartsWith("lightsFX_")))
@@ -293,8 +280,8 @@ namespace Example
                     f.SetValue(u, lights);
                 }
             }));
-            wire(game.guiItemShop.With<GuiItemShop>(s => { s.Game = game; s.canvasNotEnoughCoin = notCoin; }));
-            wire(coinShop.With<GuiCoinShop>(s => { s.Game = game; s.canvasNotEnoughGem = notGem; s.canvasUpgrade = game.guiUpgrade; s.canvasItemShop = game.guiItemShop; }));
+            WireWidgets(game.guiItemShop.With<GuiItemShop>(s => { s.Game = game; s.canvasNotEnoughCoin = notCoin; }));
+            WireWidgets(coinShop.With<GuiCoinShop>(s => { s.Game = game; s.canvasNotEnoughGem = notGem; s.canvasUpgrade = game.guiUpgrade; s.canvasItemShop = game.guiItemShop; }));
             StageAds(game);
 
             if (n == 0)
@@ -302,7 +289,7 @@ namespace Example
                 GameObject tutorial = Ui("Canvas_tutorial", canvas);
                 // player1 is the knight in play (Update finds it by its tag); each step's button has a hand
                 // that bobs at it: sideways where it points at a tile, up and down at a button.
-                wire(tutorial.With<GuiTutorial>(t => { t.Game = game; t.player1 = game.knight1; }));
+                WireWidgets(tutorial.With<GuiTutorial>(t => { t.Game = game; t.player1 = game.knight1; }));
                 foreach (Transform t in tutorial.transform)
                 {
                     t.gameObject.SetActive(false); Label("Text_" + t.name, t.gameObject, t.name);

@@ -60,7 +60,7 @@ namespace Example
 
         static partial void AddExtras(GameObject g, Type type);
 
-        static readonly Type[] blanks = { typeof(Sprite), typeof(AudioClip), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(Font), typeof(GUISkin), typeof(RuntimeAnimatorController) };
+        static readonly Type[] blanks = { typeof(Sprite), typeof(AudioClip), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(GUISkin) };
 
         // Fields the scene leaves null that are art, sound or skins get blank placeholders named after the field.
         static void FillPlaceholders(GameObject g)

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
         public Transform root { get { return parentRef == null ? this : parentRef.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal IEnumerable<Transform> Hierarchy()
@@ -67,7 +65,6 @@ namespace UnityEngine
             set { localPosition = parentRef == null ? value : parentRef.InverseTransformPoint(value); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -98,18 +95,11 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-        public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(0, this); } }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin, offsetMax;
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+        public Vector2 offsetMax;
     }
 
     public class Sprite : Object { }
@@ -120,37 +110,24 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
         public void ReadPixels(Rect source, int x, int y) { }
         public void Apply() { }
-        public byte[] EncodeToPNG() { return new byte[0]; }
     }
     public class Material : Object { public Color color = Color.white; }
-    public class Font : Object { }
 
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents { get { return size / 2; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-    }
+    public struct Bounds { public Vector3 size; }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
-        public int sortingLayerID;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+        public Bounds bounds { get { return new Bounds { size = transform.lossyScale }; } }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class ParticleSystemRenderer : Renderer { }
@@ -159,61 +136,40 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool playing;
-        public bool playOnAwake = true, enableEmission = true;
-        public bool loop;
-        public float duration = 1, startLifetime = 1, startSpeed = 1, startSize = 1, playbackSpeed = 1;
-        public Color startColor = Color.white;
+        public bool enableEmission = true;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
         public void Play() { playing = true; }
         public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }
-        public void Stop(bool withChildren) { playing = false; }
-        public void Pause() { playing = false; }
-        public void Clear() { }
-        public void Emit(int count) { }
     }
 
-    public class AudioClip : Object
-    {
-        public float length = 1f;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool mute, loop, playOnAwake = true;
-        public float volume = 1, pitch = 1, time;
-        public int priority = 128;
+        public bool mute;
+        public float volume = 1;
         bool playing;
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
-        public void Play(ulong delay) { playing = true; }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void UnPause() { playing = true; }
         // The last clip played as a one-shot is kept (the stand-in plays nothing), so a tester can see it.
         public AudioClip lastOneShot;
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
 
     public struct AnimatorStateInfo
     {
         public int fullPathHash, nameHash, shortNameHash;
         public float normalizedTime, length;
-        public bool IsName(string name) { return Animator.StringToHash(name) == fullPathHash || Animator.StringToHash(name) == shortNameHash; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     // Keeps its parameters and the state it was told to play; it animates nothing.
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         public float speed = 1;
-        public RuntimeAnimatorController runtimeAnimatorController;
         int state;
         public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
         public void SetBool(string n, bool v) { parameters[StringToHash(n)] = v; }
@@ -222,35 +178,27 @@ namespace UnityEngine
         public bool GetBool(int id) { object v; return parameters.TryGetValue(id, out v) && (bool)v; }
         public void SetTrigger(string n) { parameters[StringToHash(n)] = true; }
         public void SetTrigger(int id) { parameters[id] = true; }
-        public void ResetTrigger(string n) { parameters.Remove(StringToHash(n)); }
         public void SetInteger(string n, int v) { parameters[StringToHash(n)] = v; }
         public void SetInteger(int id, int v) { parameters[id] = v; }
-        public int GetInteger(string n) { object v; return parameters.TryGetValue(StringToHash(n), out v) ? (int)v : 0; }
         public void SetFloat(string n, float v) { parameters[StringToHash(n)] = v; }
         public void SetFloat(int id, float v) { parameters[id] = v; }
-        public float GetFloat(string n) { object v; return parameters.TryGetValue(StringToHash(n), out v) ? (float)v : 0; }
         public void Play(string n) { state = StringToHash(n); }
         public void Play(string n, int layer) { state = StringToHash(n); }
         public void Play(int hash) { state = hash; }
         public void Play(string n, int layer, float normalizedTime) { state = StringToHash(n); }
-        public void Rebind() { parameters.Clear(); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
         {
             return new AnimatorStateInfo { fullPathHash = state, shortNameHash = state, nameHash = state, normalizedTime = 1, length = 1 };
         }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     // An orthographic camera over Screen.width x Screen.height pixels.
     public class Camera : Behaviour
     {
         public bool orthographic = true;
         public float orthographicSize = 5;
-        public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, aspect = 16f / 9f;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
-        public int cullingMask = -1;
+        public float aspect = 16f / 9f;
         public static Camera main
         {
             get
@@ -273,16 +221,13 @@ namespace UnityEngine
             return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
         }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
-        public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             Vector3 s = WorldToScreenPoint(p);
             return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
     }
 
-    public enum LightType { Spot, Directional, Point }
     public class Light : Behaviour
     {
         public float intensity = 1, range = 10;
@@ -291,6 +236,5 @@ namespace UnityEngine
 
     public struct SortingLayer
     {
-        public static int NameToID(string name) { return Animator.StringToHash(name); }
     }
 }

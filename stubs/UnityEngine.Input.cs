@@ -42,7 +42,6 @@ namespace UnityEngine
         static Touch[] touchList = new Touch[0];
         static Vector2[] fingers = new Vector2[0], lastFingers = new Vector2[0];
         public static Vector3 mousePosition;
-        public static bool multiTouchEnabled = true;
 
         // The host's typed input, applied at the next frame.
         public static void PressKey(KeyCode key) { nextDown.Add(key); }
@@ -69,7 +68,6 @@ namespace UnityEngine
             lastFingers = fingers;
             touchList = list.ToArray();
         }
-        internal static void EndFrame() { }
         internal static void Reset()
         {
             down.Clear(); held.Clear(); nextDown.Clear(); nextTap = null; tapThisFrame = false;
@@ -78,12 +76,8 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool anyKey { get { return held.Count > 0; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && tapThisFrame; }
-        public static bool GetMouseButton(int button) { return button == 0 && tapThisFrame; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && tapThisFrame; }
         public static bool GetButtonDown(string name) { return name == "Fire1" && tapThisFrame; }
         public static int touchCount { get { return touchList.Length; } }
         public static Touch GetTouch(int i) { return touchList[i]; }
@@ -94,7 +88,6 @@ namespace UnityEngine
     public class GUIStyle
     {
         public int fontSize;
-        public Color normalTextColor = Color.white;
         public GUIStyle() { }
         public GUIStyle(GUIStyle other) { if (other != null) fontSize = other.fontSize; }
     }

@@ -64,7 +64,6 @@ namespace UnityEngine
         {
             velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
         }
-        public void MovePosition(Vector2 p) { transform.position = new Vector3(p.x, p.y, transform.position.z); }
         internal void Step(float dt)
         {
             if (isKinematic || !gameObject.activeInHierarchy) return;
@@ -94,8 +93,6 @@ namespace UnityEngine
         }
         public int value;
         public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-        public static string LayerToName(int layer) { return names[layer] ?? ""; }
-        public static int GetMask(params string[] layers) { return layers.Aggregate(0, (m, n) => NameToLayer(n) < 0 ? m : m | 1 << NameToLayer(n)); }
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
@@ -113,7 +110,6 @@ namespace UnityEngine
             long k1 = a * 32L + b, k2 = b * 32L + a;
             if (ignore) { ignored.Add(k1); ignored.Add(k2); } else { ignored.Remove(k1); ignored.Remove(k2); }
         }
-        public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(a * 32L + b); }
 
         static IEnumerable<Collider2D> All(int mask)
         {
@@ -126,7 +122,6 @@ namespace UnityEngine
         {
             return All(layerMask).Where(c => c.DistanceTo(point) <= radius).ToArray();
         }
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) { return OverlapCircleAll(point, radius, layerMask).FirstOrDefault(); }
         public static Collider2D OverlapPoint(Vector2 point, int layerMask) { return OverlapCircleAll(point, 0, layerMask).FirstOrDefault(); }
         public static Collider2D[] OverlapAreaAll(Vector2 a, Vector2 b) { return OverlapAreaAll(a, b, DefaultRaycastLayers); }
         public static Collider2D[] OverlapAreaAll(Vector2 a, Vector2 b, int layerMask)
@@ -161,7 +156,6 @@ namespace UnityEngine
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit2D Linecast(Vector2 a, Vector2 b, int layerMask) { return LinecastAll(a, b, layerMask).FirstOrDefault(); }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)

@@ -13,40 +13,19 @@ namespace UnityEngine
         public AddComponentMenu(string menuName, int order) { }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour
     {
         public int sortingOrder;
         public string sortingLayerName = "Default";
-        public bool overrideSorting;
-        public RenderMode renderMode;
-        public Camera worldCamera;
     }
 
-    public class CanvasRenderer : Component
-    {
-        float alpha = 1;
-        public void SetAlpha(float a) { alpha = a; }
-        public float GetAlpha() { return alpha; }
-    }
+    public class CanvasRenderer : Component { }
 
     public struct UIVertex
     {
         public Vector3 position;
         public Color color;
-    }
-}
-
-namespace UnityEngine.Events
-{
-    public class UnityEvent
-    {
-        readonly List<Action> listeners = new List<Action>();
-        public void AddListener(Action a) { listeners.Add(a); }
-        public void RemoveListener(Action a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
     }
 }
 
@@ -60,16 +39,12 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material material;
-        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
-        public void SetAllDirty() { }
     }
 
     public class MaskableGraphic : Graphic { }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class TextGenerator
     {
@@ -80,8 +55,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
-        public Font font;
-        public TextAnchor alignment;
         public bool resizeTextForBestFit;
         public int resizeTextMaxSize = 40, resizeTextMinSize = 10;
         public TextGenerator cachedTextGenerator { get { return generator; } }
@@ -92,11 +65,8 @@ namespace UnityEngine.UI
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
         public float fillAmount = 1;
-        public bool preserveAspect;
-        public void SetNativeSize() { }
     }
 
     public class Selectable : UIBehaviour
@@ -106,15 +76,10 @@ namespace UnityEngine.UI
         public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
     }
 
-    public class Button : Selectable
-    {
-        public class ButtonClickedEvent : UnityEngine.Events.UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
     }
 
     // Copies a block of vertices, offset and tinted: the effect a text outline is built from.

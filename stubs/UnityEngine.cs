@@ -16,11 +16,10 @@ namespace UnityEngine
         internal bool destroyed;
         internal bool dontDestroy;
         string objName = "";
-        static int nextId;
-        readonly int id = ++nextId;
+        internal static int nextId;
+        internal int id = ++nextId;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public int GetInstanceID() { return id; }
 
         static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -36,7 +35,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o) { Engine.Destroy(o, 0); }
         public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
-        public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -66,7 +64,6 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None }
     public enum Space { World, Self }
 
     public class GameObject : Object
@@ -124,7 +121,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -143,11 +139,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour && !c.destroyed) received |= Engine.Call(c, method, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform t in transform.Hierarchy().ToArray())
-                if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -181,13 +172,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
         public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string method) { gameObjectRef.SendMessage(method); }
         public void SendMessage(string method, object value) { gameObjectRef.SendMessage(method, value); }
         public void SendMessage(string method, object value, SendMessageOptions options) { gameObjectRef.SendMessage(method, value, options); }
-        public void BroadcastMessage(string method, object value = null) { gameObjectRef.BroadcastMessage(method, value); }
     }
 
     public class Behaviour : Component
@@ -221,7 +210,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
@@ -244,8 +232,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
-        public bool IsInvoking() { return Engine.invokes.Any(i => i.owner == (object)this); }
     }
 
     public class YieldInstruction { }
@@ -264,7 +250,6 @@ namespace UnityEngine
         public bool allowSceneActivation = true;
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : progressValue; } }
-        public int priority;
     }
 
     // The engine's frame loop, object registry and scene loader; the host (example/) drives it.
@@ -343,8 +328,6 @@ namespace UnityEngine
             return true;
         }
 
-        static bool HasMethod(Component c, string name) { return FindMethod(c.GetType(), name, null) != null; }
-
         // Awake and OnEnable for a component that has just become live.
         internal static void Wake(Component c)
         {
@@ -363,7 +346,7 @@ namespace UnityEngine
             if (building) return;
             foreach (Transform t in g.transform.Hierarchy().ToArray())
                 if (t.gameObject.activeInHierarchy)
-                    foreach (Component c in t.gameObject.components.ToArray()) if (!(c is Behaviour) || ((Behaviour)c).enabled || !started.Contains(c as MonoBehaviour)) Wake(c);
+                    foreach (Component c in t.gameObject.components.ToArray()) Wake(c);
         }
 
         internal static void Deactivate(GameObject g)
@@ -394,8 +377,7 @@ namespace UnityEngine
                     foreach (Component c in g.components.ToArray())
                     {
                         MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb == null || started.Contains(mb) || pendingStart.Contains(mb)) continue;
-                        if (mb.enabled) Wake(mb); else { Call(mb, "Awake", null); pendingStart.Add(mb); }
+                        if (mb != null && !started.Contains(mb) && !pendingStart.Contains(mb)) Wake(mb);
                     }
         }
 
@@ -511,10 +493,9 @@ namespace UnityEngine
         {
             object k = memberwise.Invoke(o, null);
             ((Object)k).destroyed = false;
-            typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(k, System.Threading.Interlocked.Increment(ref idCounter) + 1000000);
+            ((Object)k).id = ++Object.nextId;
             return k;
         }
-        static int idCounter;
 
         // Unity's Instantiate copies the fields it serializes (public or [SerializeField], of a type it
         // can serialize); every other field of a script starts as in a new instance of it.
@@ -640,21 +621,12 @@ namespace UnityEngine
                 }
         }
 
-        static IEnumerable<MonoBehaviour> Live()
-        {
-            foreach (GameObject g in ActiveObjects())
-                if (!g.destroyed && g.activeInHierarchy)
-                    foreach (Component c in g.components.ToArray())
-                    {
-                        MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null && mb.enabled && !mb.destroyed && started.Contains(mb) && g.activeInHierarchy) yield return mb;
-                    }
-        }
-
+        // The message to every started, enabled script of the active objects; one switched off meanwhile is skipped.
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour mb in Live().ToArray())
-                if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && HasMethod(mb, message)) Call(mb, message, null);
+            var live = ActiveObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(mb => mb.enabled && started.Contains(mb)).ToArray();
+            foreach (MonoBehaviour mb in live)
+                if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message, null);
         }
 
         // One frame: fixed steps, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame, destroys, scene loads.
@@ -669,7 +641,6 @@ namespace UnityEngine
             Time.timeSinceLevelLoad += Time.deltaTime;
             RunStarts();
             fixedAccumulator += Time.deltaTime;
-            float fixedTime = Time.time;
             float frameDelta = Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
@@ -693,7 +664,6 @@ namespace UnityEngine
             GUI.BeginFrame();
             Broadcast("OnGUI");
             ResumeCoroutines(c => c.waitingOn is WaitForEndOfFrame);
-            Input.EndFrame();
             RunDestroys();
             LoadPendingScene();
         }
@@ -707,9 +677,7 @@ namespace UnityEngine
                 if (Time.time + 1e-4f < i.due) continue;
                 if (i.rate > 0) i.due = i.first + ++i.count * i.rate; else invokes.Remove(i);
                 if (!i.owner.gameObject.activeInHierarchy && i.rate > 0) continue;
-                MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
-                if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }
-                Call(i.owner, i.method, null);
+                if (!Call(i.owner, i.method, null)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
         }
 
@@ -733,7 +701,7 @@ namespace UnityEngine
             foreach (AsyncOperation op in asyncLoads.ToArray())
             {
                 op.progressValue = Math.Min(0.9f, op.progressValue + 0.1f);
-                if (op.progressValue >= 0.9f && op.allowSceneActivation) { asyncLoads.Remove(op); pendingScene = op.scene; MarkFinishing(op); }
+                if (op.progressValue >= 0.9f && op.allowSceneActivation) { asyncLoads.Remove(op); pendingScene = op.scene; finishing.Add(op); }
             }
         }
 
@@ -757,17 +725,12 @@ namespace UnityEngine
             Time.timeSinceLevelLoad = 0;
             Output("scene " + name);
             Build(() => SceneBuilder(name));
-            foreach (AsyncOperation op in completedLoads()) op.isDone = true;
+            foreach (AsyncOperation op in finishing) op.isDone = true;
+            finishing.Clear();
         }
 
-        static IEnumerable<AsyncOperation> completedLoads()
-        {
-            var done = finishing.ToArray();
-            finishing.Clear();
-            return done;
-        }
+        // Async loads whose scene is the one requested: done once it has loaded.
         static readonly List<AsyncOperation> finishing = new List<AsyncOperation>();
-        internal static void MarkFinishing(AsyncOperation op) { finishing.Add(op); }
 
         // Clears all state: for a fresh start of the game in the same process (tests).
         public static void Reset()
@@ -788,7 +751,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float fixedTime { get { return time; } }
         internal static void Reset()
         {
@@ -801,7 +763,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Output(message == null ? "Null" : message.ToString()); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
         public static void LogException(Exception e) { Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
@@ -839,8 +800,6 @@ namespace UnityEngine
         public static string persistentDataPath = "save";
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
         public static void LoadLevel(int index) { Engine.RequestScene(Engine.SceneOrder[index]); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestSceneAsync(name); }
@@ -852,11 +811,8 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static float dpi = 160;
-        public static int sleepTimeout;
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public class TextAsset : Object
     {

@@ -43,6 +43,16 @@ namespace Tests
             return this;
         }
 
+        // The scene built in this process by the host's scene table, on this save; output goes to `output`.
+        public void LoadHere(string scene, Action<string> output)
+        {
+            UnityEngine.Engine.Reset();
+            UnityEngine.Engine.Output = output;
+            UnityEngine.Application.persistentDataPath = Save;
+            UnityEngine.Engine.SceneBuilder = Example.Scenes.Build;
+            UnityEngine.Engine.LoadScene(scene);
+        }
+
         // The Easy Save file: key -> value as text.
         public Dictionary<string, string> Saved()
         {

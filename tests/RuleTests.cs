@@ -124,19 +124,13 @@ namespace Tests
     [Collection("engine")]
     public class AdRuleTests
     {
-        // The stage built in this process by the host's scene table, on a save made by the host.
         [Theory]
         [InlineData(UnityEngine.Advertisements.ShowResult.Skipped, false)]
         [InlineData(UnityEngine.Advertisements.ShowResult.Failed, false)]
         [InlineData(UnityEngine.Advertisements.ShowResult.Finished, true)]
         public void FreeCoinIsGrantedOnlyWhenTheAdFinished(UnityEngine.Advertisements.ShowResult result, bool granted)
         {
-            var h = StageTests.AtStage(8);
-            Engine.Reset();
-            Engine.Output = _ => { };
-            Application.persistentDataPath = h.Save;
-            Engine.SceneBuilder = Example.Scenes.Build;
-            Engine.LoadScene("Stage_8");
+            StageTests.AtStage(8).LoadHere("Stage_8", _ => { });
             for (int i = 0; i < 60; i++) Engine.Step();
             UnityEngine.Object.FindObjectOfType<TextGateCounter>().setZeroToStart();
             for (int i = 0; i < 30 * 60; i++) Engine.Step();     // the knights fall: the defeat panel
@@ -177,14 +171,9 @@ namespace Tests
         [InlineData(AndroidDialogResult.DECLINED, true, false)]
         public void RateUsAnswerIsHandled(AndroidDialogResult answer, bool reviewed, bool store)
         {
-            var h = Host.Saved("_normalStage=int:8", "_reviewState=bool:false");
-            Engine.Reset();
             var lines = new List<string>();
-            Engine.Output = lines.Add;
-            Application.persistentDataPath = h.Save;
-            Engine.SceneBuilder = Example.Scenes.Build;
             AndroidRateUsPopUp.NextResult = answer;
-            Engine.LoadScene("WorldMap");
+            Host.Saved("_normalStage=int:8", "_reviewState=bool:false").LoadHere("WorldMap", lines.Add);
             for (int i = 0; i < 10; i++) Engine.Step();
             Assert.Contains(lines, l => l.StartsWith("popup Rate Us"));
             Assert.Equal(reviewed, ES2.Load<bool>("_reviewState"));
@@ -200,12 +189,7 @@ namespace Tests
         [InlineData(3, 3)]
         public void StarsFollowTheKnightsLeft(int alive, int stars)
         {
-            var h = StageTests.AtStage(15);
-            Engine.Reset();
-            Engine.Output = _ => { };
-            Application.persistentDataPath = h.Save;
-            Engine.SceneBuilder = Example.Scenes.Build;
-            Engine.LoadScene("Stage_15");
+            StageTests.AtStage(15).LoadHere("Stage_15", _ => { });
             for (int i = 0; i < 30; i++) Engine.Step();
             var game = UnityEngine.Object.FindObjectOfType<GameManager>();
             Assert.Equal(3, game.originKnightSumCount);
