@@ -90,30 +90,34 @@ namespace Tests
         public void BossesUseTheirSkillsWithBossMusicAndDropLoot()
         {
             string strong = "_player1Power=float:20000,_player2Power=float:20000,_player3Power=float:20000,_player1CriticalHitProbability=float:0,_player2CriticalHitProbability=float:0,_player3CriticalHitProbability=float:0,_player2HitFactor=float:150,_player3HitFactor=float:150";
-            var runs = new (int stage, string shows)[]
+            // The ogre's skills come at random times after it appears: against knights of moderate power it
+            // lives through them all; strong knights kill it for the victory and its loot.
+            string moderate = "_player1Power=float:1000,_player1CriticalHitProbability=float:0";
+            var runs = new (int stage, string save, string shows)[]
             {
-                (7, "show 12;show BGMboss;show orgeFist1GameObject(Clone);show orgeGoldFist1GameObject(Clone);show"),
-                (14, "show breathSndObj;show fireBallDuckFX(Clone)"),
-                (21, "show smallFires"),
-                (28, "show monsterMeteorFX(Clone);show iceStormFX(Clone);show fireBallMonsterFX(Clone);show monsterIceBallFX(Clone)"),
+                (7, moderate, "show BGMboss;show orgeFist1GameObject(Clone);show orgeGoldFist1GameObject(Clone)"),
+                (7, strong, "show"),
+                (14, strong, "show breathSndObj;show fireBallDuckFX(Clone)"),
+                (21, strong, "show smallFires"),
+                (28, strong, "show monsterMeteorFX(Clone);show iceStormFX(Clone);show fireBallMonsterFX(Clone);show monsterIceBallFX(Clone)"),
             };
             var outputs = new string[runs.Length];
             Parallel.For(0, runs.Length, new ParallelOptions { MaxDegreeOfParallelism = 2 }, i =>
             {
-                var h = Host.Saved(("_enterLevelNum=int:" + runs[i].stage + "," + strong).Split(','));
+                var h = Host.Saved(("_enterLevelNum=int:" + runs[i].stage + "," + runs[i].save).Split(','));
                 // Knight 2's chain lightning now and then, so that no monster stays behind the archer.
                 string cast = runs[i].stage == 7 ? "" : "press GameManager.selectKnight 2;press GameManager.selectMagic 1;";
-                outputs[i] = h.Run("wait 3;press GuiHelp.closeCanvas;press TextGateCounter.setZeroToStart;" + Repeat(cast + Repeat("wait 1;" + runs[i].shows + ";", 31), 5), "Stage_" + runs[i].stage).Output;
+                outputs[i] = h.Run("wait 3;press GuiHelp.closeCanvas;press TextGateCounter.setZeroToStart;" + Repeat(cast + Repeat("wait 1;" + runs[i].shows + ";", 31), 7), "Stage_" + runs[i].stage).Output;
             });
             Assert.Matches("orgeFist1GameObject\\(Clone\\) at \\([^)]*\\) active", outputs[0]);
             Assert.Matches("orgeGoldFist1GameObject\\(Clone\\) at \\([^)]*\\) active", outputs[0]);
             Assert.Contains("AudioSource playing", outputs[0]);                 // the boss music
-            Assert.Contains("Text_victory: VICTORY", outputs[0]);
-            var gold = Regex.Matches(outputs[0], "goldText: (\\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Distinct().Count();
+            Assert.Contains("Text_victory: VICTORY", outputs[1]);
+            var gold = Regex.Matches(outputs[1], "goldText: (\\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Distinct().Count();
             Assert.True(gold > 5, "loot comes in over time");
-            Assert.True(outputs[1].Contains("fireBallDuckFX(Clone) at") || Regex.IsMatch(outputs[1], "breathSndObj at \\([^)]*\\) active"), "the duck breathes or casts its ring");
-            Assert.Matches("bolt \\((?!-1\\.39,-0\\.35)[-0-9.]+,(?!10\\))[-0-9.]+\\)", outputs[2]);   // the orc's eye bolts, not knight 2's
-            Assert.True(Regex.IsMatch(outputs[3], "(monsterMeteorFX|iceStormFX|fireBallMonsterFX|monsterIceBallFX)\\(Clone\\) at"), "the mad king's skills");
+            Assert.True(outputs[2].Contains("fireBallDuckFX(Clone) at") || Regex.IsMatch(outputs[2], "breathSndObj at \\([^)]*\\) active"), "the duck breathes or casts its ring");
+            Assert.Matches("bolt \\((?!-1\\.39,-0\\.35)[-0-9.]+,(?!10\\))[-0-9.]+\\)", outputs[3]);   // the orc's eye bolts, not knight 2's
+            Assert.True(Regex.IsMatch(outputs[4], "(monsterMeteorFX|iceStormFX|fireBallMonsterFX|monsterIceBallFX)\\(Clone\\) at"), "the mad king's skills");
         }
 
         [Fact]
