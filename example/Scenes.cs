@@ -161,7 +161,7 @@ namespace Example
             if (c is Image) s += " sprite=" + (((Image)c).sprite == null ? "none" : ((Image)c).sprite.name) + " fill=" + ((Image)c).fillAmount.ToString("0.##");
             if (c is SpriteRenderer) s += " sprite=" + (((SpriteRenderer)c).sprite == null ? "none" : ((SpriteRenderer)c).sprite.name) + " color=" + ((SpriteRenderer)c).color;
             if (c is Button) s += ((Button)c).interactable ? " interactable" : " not interactable";
-            if (c is Transform) s += " scale=" + c.transform.localScale + " rotation=" + c.transform.eulerAngles;
+            if (c is Transform) s += string.Format(" scale=({0:0.##}, {1:0.##}, {2:0.##})", c.transform.localScale.x, c.transform.localScale.y, c.transform.localScale.z) + " rotation=" + c.transform.eulerAngles;
             if (c is Renderer) s += " layer=" + ((Renderer)c).sortingLayerName + " order=" + ((Renderer)c).sortingOrder;
             if (c is Light) s += " intensity=" + ((Light)c).intensity.ToString("0.##");
             if (c is Animator) s += ((Animator)c).GetBool("walk") ? " walk" : "";

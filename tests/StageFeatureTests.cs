@@ -40,8 +40,8 @@ namespace Tests
         public void ItemFactorsFollowTheGameMode()
         {
             string run = "wait 2;press GameManager.showHideItemBox;press GameManager.selectItems 58;tile 8,1;press GameManager.showHideItemBox;press TextGateCounter.setZeroToStart;" + Repeat("wait 0.2;show;", 60);
-            Assert.Contains("damageGUIText(Clone): - 30", StageTests.AtStage(1).Run(run, "Stage_1").Output);
-            Assert.Contains("damageGUIText(Clone): - 120", StageTests.AtStage(1, 2).Run(run, "Stage_1").Output);
+            Assert.Matches("damageGUIText\\(Clone\\): - (30|60)\n", StageTests.AtStage(1).Run(run, "Stage_1").Output);      // or a critical (x2)
+            Assert.Matches("damageGUIText\\(Clone\\): - (120|240)\n", StageTests.AtStage(1, 2).Run(run, "Stage_1").Output);
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace Tests
             Assert.Matches("damageGUIText\\(Clone\\): - \\d+", k2.Output);
 
             var k1 = StageTests.AtStage(1).Run("wait 2;press TextGateCounter.setZeroToStart;wait 6;press GameManager.selectKnight 1;press GameManager.selectMagic 1;" + Repeat("wait 0.3;show;", 15), "Stage_1");
-            Assert.Contains("damageGUIText(Clone): - 30", k1.Output);            // a fireball, not a sword hit (25)
+            Assert.Matches("damageGUIText\\(Clone\\): - (30|60)\n", k1.Output);  // a fireball (or its critical), not a sword hit (25)
 
             var cool = StageTests.AtStage(15).Run("wait 1;press GameManager.selectKnight 3;press GameManager.selectMagic 1;show BtnMagic1;wait 15;show blackBox1_knight3;" +
                 "wait 16;show blackBox1_knight3;show BtnMagic1", "Stage_15");

@@ -50,11 +50,15 @@ namespace Tests
         [Fact]
         public void WavesSpawnFightDropCoinsAndEarlyStartPays()
         {
-            var h = AtStage(1).Run("wait 5;press TextGateCounter.setZeroToStart;wait 3;" + string.Concat(Enumerable.Repeat("wait 0.3;show;", 30)) +
-                "wait 4;show;press TextGateCounter.setZeroToStart;show;show Knight1(Clone)/Knight_player1/powerBar", "Stage_1");
+            var h = AtStage(1).Run("wait 5;press TextGateCounter.setZeroToStart;wait 3;" + string.Concat(Enumerable.Repeat("wait 0.5;show;show Knight1(Clone)/Knight_player1/powerBar;", 60)), "Stage_1");
             Assert.Matches("damageGUIText\\(Clone\\): - \\d+", h.Output);
-            Assert.Contains("scale=(0.", h.Output.Substring(h.Output.LastIndexOf("powerBar at")));
+            Assert.Matches("powerBar at [^\n]*\n  Transform scale=\\(0\\.", h.Output);     // through two waves, as the knight may kill a whole wave unhurt
             Assert.Contains("waveText: 2/3", h.Output);
+
+            // A strong knight ends wave 1 at a steady time, so the early start falls inside the next countdown.
+            h = AtStage(1);
+            h.Write("_player1HitFactor", "float:100");
+            h.Run("wait 5;press TextGateCounter.setZeroToStart;wait 14;show;press TextGateCounter.setZeroToStart;show", "Stage_1");
             int before = Last(h.Output.Substring(0, h.Output.LastIndexOf("in scene")), "goldText");
             int paid = Last(h.Output, "goldText") - before;    // 5 gold a whole second left on the countdown
             Assert.True(paid > 0 && paid % 5 == 0, "early start paid " + paid);
