@@ -16,7 +16,7 @@ namespace Tests
         [Fact]
         public void FreeCoinAfterDefeatCountsUpInBandAndClaimWaits()
         {
-            var h = StageTests.AtStage(8).Run("wait 2;press TextGateCounter.setZeroToStart;wait 60;show;add AdsStateLogScript;press GameManager.getFeeCoin;" +
+            var h = Host.Saved("_enterLevelNum=int:8", "_player1Power=float:10", "_player2Power=float:10").Run("wait 2;press TextGateCounter.setZeroToStart;wait 60;show;add AdsStateLogScript;press GameManager.getFeeCoin;" +
                 "show Canvas_freeCoin;wait 0.1;show AdsStateLogScript;show btnFreeCoin;wait 30;show btnFreeCoin;wait 60;show;press GuiFreeCoin.hideCanvas;show Canvas_freeCoin", "Stage_8");
             Assert.Contains("Text_defeat: DEFEAT", h.Output);
             int gold = Last(h.Output.Substring(0, h.Output.IndexOf("ad rewardedVideoZone")), "goldText");

@@ -85,7 +85,9 @@ namespace Tests
         [Fact]
         public void DefeatShowsPanelSavesEarningsAndRestartOrExitRoute()
         {
-            var h = AtStage(8).Run("wait 5;press TextGateCounter.setZeroToStart;wait 40;show;press GameManager.restart;wait 3", "Stage_8");
+            // Knights that kill at a blow but fall at one: they earn gold, then lose at a steady time.
+            var h = Host.Saved("_enterLevelNum=int:8", "_player1Power=float:60", "_player2Power=float:60", "_player1HitFactor=float:500", "_player2HitFactor=float:500");
+            h.Run("wait 5;press TextGateCounter.setZeroToStart;wait 60;show;press GameManager.restart;wait 3", "Stage_8");
             Assert.Contains("Text_defeat: DEFEAT", h.Output);
             Assert.Equal(Last(h.Output, "goldText").ToString(), h["_currentCoin"]);
             Assert.Equal("0", h["_isWin"]);
