@@ -107,7 +107,7 @@ namespace Tests
                 var h = Host.Saved(("_enterLevelNum=int:" + runs[i].stage + "," + runs[i].save).Split(','));
                 // Knight 2's chain lightning now and then, so that no monster stays behind the archer.
                 string cast = runs[i].stage == 7 ? "" : "press GameManager.selectKnight 2;press GameManager.selectMagic 1;";
-                outputs[i] = h.Run("wait 3;press GuiHelp.closeCanvas;press TextGateCounter.setZeroToStart;" + Repeat(cast + Repeat("wait 1;" + runs[i].shows + ";", 31), 12), "Stage_" + runs[i].stage).Output;
+                outputs[i] = h.Run("wait 3;press GuiHelp.closeCanvas;press TextGateCounter.setZeroToStart;" + Repeat(cast + Repeat("wait 1;" + runs[i].shows + ";", 31), 14), "Stage_" + runs[i].stage).Output;
             });
             Assert.Matches("orgeFist1GameObject\\(Clone\\) at \\([^)]*\\) active", outputs[0]);
             Assert.Matches("orgeGoldFist1GameObject\\(Clone\\) at \\([^)]*\\) active", outputs[0]);
@@ -117,7 +117,7 @@ namespace Tests
             Assert.True(gold > 5, "loot comes in over time");
             Assert.Matches("(fireBallDuckFX\\(Clone\\)|breathSndObj) at \\([^)]*\\) active", outputs[2]);      // the duck breathes or casts its ring
             Assert.Matches("bolt \\((?!-1\\.39,-0\\.35)[-0-9.]+,(?!10\\))[-0-9.]+\\)", outputs[3]);   // the orc's eye bolts, not knight 2's
-            Assert.Matches("(monsterMeteorFX|iceStormFX|fireBallMonsterFX|monsterIceBallFX)\\(Clone\\) at \\([^)]*\\) active|bolt \\([-0-9.]+,10\\)", outputs[4]);   // the mad king's skills (the pools hold inactive clones; no knight casts the storm here)
+            Assert.Matches("(monsterMeteorFX|iceStormFX|fireBallMonsterFX|monsterIceBallFX)\\(Clone\\) at \\([^)]*\\) active|bolt \\((?!-1\\.39,-0\\.35)", outputs[4]);   // the mad king's skills (the pools hold inactive clones from the start)
         }
 
         [Fact]

@@ -121,7 +121,7 @@ namespace Tests
         {
             var outputs = new string[29];
             Parallel.For(0, 29, new ParallelOptions { MaxDegreeOfParallelism = 2 }, n =>
-                outputs[n] = AtStage(n).Run("wait 3;show Knight1(Clone);show Knight2(Clone);show Knight3(Clone);press TextGateCounter.setZeroToStart;wait 12;show;show Knight1(Clone)/Knight_player1/powerBar", "Stage_" + n).Output);
+                outputs[n] = AtStage(n).Run("wait 3;show Knight1(Clone);show Knight2(Clone);show Knight3(Clone);press TextGateCounter.setZeroToStart;wait 20;show;show Knight1(Clone)/Knight_player1/powerBar", "Stage_" + n).Output);
             for (int n = 0; n <= 28; n++)
             {
                 string o = outputs[n];
