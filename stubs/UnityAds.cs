@@ -7,7 +7,6 @@
 // after Show and OnApplicationPause(false) when the ad closes, just before the callback.
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine.Advertisements
 {
@@ -86,7 +85,7 @@ namespace UnityEngine.Advertisements
         // OnApplicationPause to every active object, as the player sends it when its activity pauses or resumes.
         static void ApplicationPause(bool paused)
         {
-            foreach (GameObject g in Engine.AllObjects().Where(g => g.activeInHierarchy).ToArray())
+            foreach (GameObject g in Engine.ActiveObjects())
                 g.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
         }
     }

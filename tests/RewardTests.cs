@@ -1,30 +1,24 @@
 // Free coins from rewarded ads and their timed claim, the share bonus, the ad scripts, the turret.
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
 {
     public class RewardTests
     {
-        static int Last(string output, string label)
-        {
-            return int.Parse(Regex.Matches(output, label + ": (\\d+)").Cast<Match>().Last().Groups[1].Value);
-        }
-
         [Fact]
         public void FreeCoinAfterDefeatCountsUpInBandAndClaimWaits()
         {
             var h = Host.Saved("_enterLevelNum=int:8", "_player1Power=float:10", "_player2Power=float:10").Run("wait 2;press TextGateCounter.setZeroToStart;wait 60;show;add AdsStateLogScript;press GameManager.getFeeCoin;" +
                 "show Canvas_freeCoin;wait 0.1;show AdsStateLogScript;show btnFreeCoin;wait 30;show btnFreeCoin;wait 60;show;press GuiFreeCoin.hideCanvas;show Canvas_freeCoin", "Stage_8");
             Assert.Contains("Text_defeat: DEFEAT", h.Output);
-            int gold = Last(h.Output.Substring(0, h.Output.IndexOf("ad rewardedVideoZone")), "goldText");
+            int gold = StageTests.Last(h.Output.Substring(0, h.Output.IndexOf("ad rewardedVideoZone")), "goldText");
             Assert.Matches("Canvas_freeCoin at \\([^)]*\\) active", h.Output);
             Assert.Contains("canClaim : False", h.Output);
             Assert.Contains("Button not interactable", h.Output);
             Assert.Contains("Button interactable", h.Output.Substring(h.Output.LastIndexOf("btnFreeCoin at")));
-            int reward = Last(h.Output, "coinText");
+            int reward = StageTests.Last(h.Output, "coinText");
             Assert.InRange(reward, 800, 1999);                  // continent 2: _freecoin1 .. _freecoin2
             Assert.Equal((gold + reward).ToString(), h["_currentCoin"]);
             Assert.Matches("Canvas_freeCoin at \\([^)]*\\) inactive", h.Output);
@@ -37,16 +31,16 @@ namespace Tests
                 "press SocialShareScript.shareIntentScreenShot;wait 0.1;show;press ShareBonusScript.hideCanvas;show getBonusObj;press SocialShareScript.PostFBScreenshot;wait 2.1;show", "Stage_1");
             Assert.Contains("Text_victory: VICTORY", h.Output);
             string[] shows = h.Output.Split("in scene").Skip(1).ToArray();
-            int earned = Last(shows[0], "victoryCoinText"), reward = Last(shows[1], "coinText");
+            int earned = StageTests.Last(shows[0], "victoryCoinText"), reward = StageTests.Last(shows[1], "coinText");
             Assert.InRange(reward, 1, 800);                     // continent 1: up to _freecoin1
-            Assert.Equal(earned + reward, Last(shows[2], "victoryCoinText"));
+            Assert.Equal(earned + reward, StageTests.Last(shows[2], "victoryCoinText"));
             Assert.Contains("share ", h.Output);
-            int bonus = Last(shows[3], "bonusCoinValueTxt");
+            int bonus = StageTests.Last(shows[3], "bonusCoinValueTxt");
             Assert.InRange(bonus, 800, 1999);
-            Assert.Equal(earned + reward + bonus, Last(shows[3], "victoryCoinText"));
+            Assert.Equal(earned + reward + bonus, StageTests.Last(shows[3], "victoryCoinText"));
             Assert.Matches("getBonusObj at \\([^)]*\\) inactive", h.Output);
             Assert.Contains("(via facebook.katana)", h.Output);
-            Assert.Equal(Last(shows[4], "victoryCoinText").ToString(), h["_currentCoin"]);
+            Assert.Equal(StageTests.Last(shows[4], "victoryCoinText").ToString(), h["_currentCoin"]);
         }
 
         [Fact]

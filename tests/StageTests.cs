@@ -30,7 +30,8 @@ namespace Tests
             Assert.True(Math.Abs(a[0] - b[0]) < 0.2f && Math.Abs(a[1] - b[1]) < 0.2f, knight + " not on " + tile);
         }
 
-        static int Last(string output, string label)
+        // The number after the last "LABEL: " that `show` printed.
+        public static int Last(string output, string label)
         {
             return int.Parse(Regex.Matches(output, label + ": (\\d+)").Cast<Match>().Last().Groups[1].Value);
         }
