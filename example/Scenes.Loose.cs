@@ -40,7 +40,7 @@ namespace Example
                 case "ParticleRenderTop":
                 case "ParticleSorting":
                 case "GUITextSorting": g.With<ParticleSystem>(); g.With<ParticleSystemRenderer>(); break;
-                case "TextSorting": g.With<CanvasRenderer>(); g.With<MeshRenderer>(); break;
+                case "TextSorting": g.With<CanvasRenderer>(); g.With<Text>(); break;
                 case "SpriteRotator":
                     // A turret: it sees monsters in its trigger circle and fires shots that follow them.
                     // In a stage it stands by gate 1, a tile above its corridor and two tiles in.

@@ -163,6 +163,7 @@ namespace Example
             if (c is Button) s += ((Button)c).interactable ? " interactable" : " not interactable";
             if (c is Transform) s += string.Format(" scale=({0:0.##}, {1:0.##}, {2:0.##})", c.transform.localScale.x, c.transform.localScale.y, c.transform.localScale.z) + " rotation=" + c.transform.eulerAngles;
             if (c is Renderer) s += " layer=" + ((Renderer)c).sortingLayerName + " order=" + ((Renderer)c).sortingOrder;
+            if (c is Canvas) s += (((Canvas)c).overrideSorting ? " override" : "") + " layer=" + ((Canvas)c).sortingLayerName + " order=" + ((Canvas)c).sortingOrder;
             if (c is Light) s += " intensity=" + ((Light)c).intensity.ToString("0.##");
             if (c is Animator) s += ((Animator)c).GetBool("walk") ? " walk" : "";
             if (c is ParticleSystem) s += ((ParticleSystem)c).isPlaying ? " playing" : " stopped";

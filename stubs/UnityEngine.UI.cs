@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         public int sortingOrder;
         public string sortingLayerName = "Default";
+        public bool overrideSorting;
     }
 
     public class CanvasRenderer : Component { }

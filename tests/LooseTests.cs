@@ -33,7 +33,7 @@ namespace Tests
             Assert.DoesNotContain("intensity=2\n", h.Output.Replace("\r", ""));
             Assert.Contains("layer=FX order=50", h.Output);
             Assert.Contains("ParticleSystemRenderer layer=Default order=35", h.Output);
-            Assert.Contains("MeshRenderer layer= order=35", h.Output);
+            Assert.Contains("Canvas override layer= order=35", h.Output);      // a UI text has no Renderer
             Assert.Matches("rotation=\\(0\\.0, 2\\.[0-9], 0\\.0\\)", h.Output);
             Assert.Contains("ParticleSystem playing", h.Output);
             Assert.Matches("StateText at \\([^)]*\\) active", h.Output);

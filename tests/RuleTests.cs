@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -142,6 +143,96 @@ namespace Tests
             Assert.Contains(lines, l => l.StartsWith("popup Rate Us"));
             Assert.Equal(reviewed, ES2.Load<bool>("_reviewState"));
             Assert.Equal(store, lines.Any(l => l.StartsWith("url ")));
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+
+        static EnemyAStar[] StartWave(int stage, params string[] keys)
+        {
+            Host.Saved(new[] { "_enterLevelNum=int:" + stage }.Concat(keys).ToArray()).LoadHere("Stage_" + stage, _ => { });
+            for (int i = 0; i < 60; i++) Engine.Step();
+            UnityEngine.Object.FindObjectOfType<TextGateCounter>().setZeroToStart();
+            EnemyAStar[] monsters = { };
+            for (int i = 0; i < 600 && monsters.Length < 2; i++) { Engine.Step(); monsters = UnityEngine.Object.FindObjectsOfType<EnemyAStar>(); }
+            return monsters;
+        }
+
+        // Two trap hits in one frame kill a monster once; a critical hit leaves a monster without
+        // knockback unmoved and unstunned, as a normal hit does.
+        [Fact]
+        public void AMonsterDiesOnceAndACriticalHonoursNoKnockBack()
+        {
+            EnemyAStar[] monsters = StartWave(1);
+            var game = UnityEngine.Object.FindObjectOfType<GameManager>();
+            int count = game.totalMonsterCount;
+            monsters[0].reducePower(100000, game.trapItem, 0, 1);
+            monsters[0].reducePower(100000, game.trapItem, 0, 1);
+            Assert.Equal(count - 1, game.totalMonsterCount);
+            Assert.False(monsters[1].criticalHitState);
+            monsters[1].isNoKnockBack = true;
+            monsters[1].reducePower(1, GameObject.FindWithTag("player1"), 1000, 2);     // always a critical
+            Assert.False(monsters[1].criticalHitState || monsters[1].isStun);
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+
+        // The archer's repeats as the engine holds them: method and rate.
+        static List<string> Repeats(MonoBehaviour owner)
+        {
+            var list = (System.Collections.IEnumerable)typeof(Engine).GetField("invokes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return list.Cast<object>().Where(i => ReferenceEquals(i.GetType().GetField("owner").GetValue(i), owner) && (float)i.GetType().GetField("rate").GetValue(i) > 0)
+                .Select(i => i.GetType().GetField("method").GetValue(i) + " " + ((float)i.GetType().GetField("rate").GetValue(i)).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).ToList();
+        }
+
+        // The archer aims only within its range on the side it faces, and when its fever ends it
+        // shoots at its own interval again, with no melee.
+        [Fact]
+        public void TheArcherAimsWithinRangeAndLeavesFeverOnArrows()
+        {
+            EnemyAStar[] monsters = StartWave(8, "_player1HitFactor=float:0", "_player2HitFactor=float:0");
+            var archer = GameObject.FindWithTag("player2").GetComponent<PlayerAStar>();
+            MethodInfo aim = typeof(PlayerAStar).GetMethod("findEnemyInRanageAndArrowShoot", BindingFlags.NonPublic | BindingFlags.Instance);
+            Vector3 archerAt = archer.transform.parent.position, monsterAt = monsters[0].transform.parent.position;
+            foreach (EnemyAStar m in monsters) m.transform.parent.position += new Vector3(0, 50, 0);
+            archer.transform.parent.position = new Vector3(3, 0, 0);
+            archer.faceright = true;                                              // the box runs to -x, 10 long
+            archer.currentEnemy = null;
+            monsters[0].transform.parent.position = new Vector3(-10, 0, 0);
+            aim.Invoke(archer, null);
+            Assert.Null(archer.currentEnemy);
+            monsters[0].transform.parent.position = new Vector3(-5, 0, 0);
+            aim.Invoke(archer, null);
+            Assert.Equal(monsters[0].gameObject, archer.currentEnemy);
+            archer.CancelInvoke();
+            archer.currentEnemy = null;
+            archer.transform.parent.position = archerAt;
+            monsters[0].transform.parent.position = monsterAt;
+
+            for (int i = 0; i < 900 && !Repeats(archer).Any(r => r.StartsWith("shotArrow")); i++) Engine.Step();
+            archer.activateFever(1, 0.5f);
+            Assert.Contains("shotArrow 0.1", Repeats(archer));
+            for (int i = 0; i < 20; i++) Engine.Step();
+            Assert.DoesNotContain("shotArrow 0.1", Repeats(archer));
+            Assert.DoesNotContain(Repeats(archer), r => r.StartsWith("attack"));
+            Engine.Output = Console.WriteLine;
+            Engine.Reset();
+        }
+
+        // A knight leaving a portal whose right-hand cell is a wall heads for the open left side.
+        [Fact]
+        public void APortalExitsTowardItsOpenSide()
+        {
+            StageTests.AtStage(9).LoadHere("Stage_9", _ => { });
+            for (int i = 0; i < 180; i++) Engine.Step();
+            var game = UnityEngine.Object.FindObjectOfType<GameManager>();
+            game.grid[8, 7].IsWall = true;                                         // beside the exit portal at 7,7
+            game.selectKnight(1);
+            Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find("7,1").transform.position);
+            Input.Tap(p.x, p.y);
+            for (int i = 0; i < 150; i++) Engine.Step();                          // the walk, the portal and its fade
+            var knight = GameObject.FindWithTag("player1").GetComponent<PlayerAStar>();
+            Assert.Equal(7, knight.currentGridPosition.y);
+            Assert.Equal(5, knight.endGridPosition.x);
             Engine.Output = Console.WriteLine;
             Engine.Reset();
         }

@@ -115,6 +115,8 @@ namespace Tests
             Assert.Equal("0", h["_effectSnd"]);
             var hard = AtStage(1, 2).Run("wait 1;press TimeScaleSetter.callTimeScaleSetter;press TimeScaleSetter.callTimeScaleSetter;show", "Stage_1");
             Assert.Contains("timeScaleText: 3x", hard.Output);
+            var first = new Host().Run("wait 1;press GameManager.pauseGame;show btn_musicSound;show btn_effectSound", "Stage_1");
+            Assert.Equal(2, Regex.Matches(first.Output, "child text_x \\(inactive\\)").Count);     // no save yet: the defaults, sound on
         }
 
         [Fact]

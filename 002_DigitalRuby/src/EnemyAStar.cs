@@ -1461,7 +1461,7 @@ public class EnemyAStar : MonoBehaviour {
                     powerBar_green.transform.localScale = new Vector3(0, 1, 1);
                 }
 
-                if (power <= 0) {
+                if (power <= 0 && prevPower > 0) {
                     dieFunc();
                 }
             }
@@ -1502,16 +1502,18 @@ public class EnemyAStar : MonoBehaviour {
 
 					// A critical stuns the monster by setting isStun. researchPath acts on it only
 					// once the knockback cell is reached, so the stun starts after the monster has
-					// flown back.
+					// flown back; a monster with isNoKnockBack is neither knocked back nor stunned.
 					if (!stoneItemActive && !isFreezing) {
-						overlappedState = false;
-						isStun = true;
-						criticalHitState = true;
-						Invoke("deactivateCriticalState", 1f);
-						// Knockback moves faster by moveSpeedRatio. researchPath restores
-						// originMoveSpeed when the knockback cell is reached.
-						moveSpeed = originMoveSpeed * moveSpeedRatio;
-                    	resetKnockBackPosition();
+					   	if (!isNoKnockBack) {
+							overlappedState = false;
+							isStun = true;
+							criticalHitState = true;
+							Invoke("deactivateCriticalState", 1f);
+							// Knockback moves faster by moveSpeedRatio. researchPath restores
+							// originMoveSpeed when the knockback cell is reached.
+							moveSpeed = originMoveSpeed * moveSpeedRatio;
+                    		resetKnockBackPosition();
+					   	}
 						if (GetComponent<Rigidbody2D>().velocity.magnitude < velocityMagVal) {
 							GetComponent<Rigidbody2D>().AddForce(Vector2.up * criticalHitAddForce);
 						}
@@ -1546,7 +1548,7 @@ public class EnemyAStar : MonoBehaviour {
 					powerBar_green.transform.localScale = new Vector3(0, 1, 1);
 				}
 
-				if (power <= 0) {
+				if (power <= 0 && prevPower > 0) {
 					dieFunc();
 				}
             }
@@ -2185,9 +2187,9 @@ public class EnemyAStar : MonoBehaviour {
                 }
             }
             i++;
-            // Wrapping only happens when there are fewer colliders than slots. Non-knight
-            // colliders are still cycled, so the loop stops only when the slots are full.
-            if (hitColliders.Length != 0 && hitColliders.Length < boltEnemys.Length && i >= hitColliders.Length) {
+            // Wrapping only happens when there are fewer colliders than slots and a pass found a
+            // knight, so colliders with no knight among them end the loop after one pass.
+            if (hitColliders.Length != 0 && hitColliders.Length < boltEnemys.Length && i >= hitColliders.Length && arrSize > 0) {
                 i = 0;
             }
         }
@@ -2523,7 +2525,7 @@ public class EnemyAStar : MonoBehaviour {
                 }
             }
             i++;
-            if (hitColliders.Length != 0 && hitColliders.Length < boltEnemys.Length && i >= hitColliders.Length) {
+            if (hitColliders.Length != 0 && hitColliders.Length < boltEnemys.Length && i >= hitColliders.Length && arrSize > 0) {
                 i = 0;
             }
         }

@@ -606,10 +606,9 @@ public partial class GameManager : MonoBehaviour {
 				}
 				yield return new WaitForSeconds(0.1f);
 			}
-			// This Stop only runs inside the branch. With no enemies the coroutine ends and never
-			// reaches it.
-			thunderBgFX.Stop ();
 		}
+		// Stopped with or without enemies to strike.
+		thunderBgFX.Stop ();
 	}
 		
 	public void createMagicIceBall(){

@@ -16,7 +16,7 @@ public partial class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Runs on every enable, not only the first. The order matters: the audio sources must be
-	/// cached before initSoundState mutes them.
+	/// cached, and on a first run the defaults written, before initSoundState reads the sound keys.
 	/// </summary>
 	void OnEnable() {
 		// Cache audio
@@ -25,14 +25,15 @@ public partial class GameManager : MonoBehaviour {
 
         Application.targetFrameRate = 30;
 
-        initSoundState();
-
         // On a first run "_isExistedData" is absent, so defaults are written. StartCoroutine runs
         // up to the first yield at once, so if resetData succeeds on its first call, the keys read
         // below already exist.
         if (!ES2.Exists("_isExistedData")) {
             StartCoroutine(resetDataCoroutine());
         }
+
+        initSoundState();
+
         // readMapData runs as a coroutine, so only the part before its first yield is done when
         // the next line runs.
         StartCoroutine(readMapData());

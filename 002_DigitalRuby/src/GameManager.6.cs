@@ -238,11 +238,13 @@ public partial class GameManager : MonoBehaviour {
 
 		if (knightSumCount <= 0) {
 			// isGameOver makes defeat run only once. StopAllCoroutines cancels pending enemy
-			// spawns and wave moves, and the defeat screen comes up 2 seconds later.
+			// spawns and wave moves, CancelInvoke a next wave already scheduled, and the defeat
+			// screen comes up 2 seconds later.
 			if (!isGameOver) {
 
 				isGameOver = true;
 				StopAllCoroutines ();
+				CancelInvoke ("createWave");
 				Invoke ("gameOver", 2f);
 
 			}

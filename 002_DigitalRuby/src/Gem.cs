@@ -52,9 +52,10 @@ public class Gem : MonoBehaviour {
 			}
 			else{
 				currentEnemy = null;
-				// If the player is lost mid-flight, the search restarts at one-second intervals.
+				// If the player is lost mid-flight, the search restarts at one-second intervals and
+				// this flight ends; findKnight starts a new one.
 				InvokeRepeating("findKnight", 0 , 1);
-				yield return 0;
+				yield break;
 			}
 		}
 		if(currentEnemy != null){

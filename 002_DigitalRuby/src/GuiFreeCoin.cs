@@ -84,9 +84,9 @@ public class GuiFreeCoin : MonoBehaviour {
         // Short delay before parsing, so the gold label is read after the current frame.
         yield return new WaitForSeconds(0.05f);
         int getCoins = int.Parse(Game.goldText.text);
-        // The division is between integers, so it truncates before Mathf.Ceil sees it. With less
-        // than 50 gold the result is 0, and the next line raises it to 1.
-        int coinIncreasementValue = ((int)Mathf.Ceil(getCoins / currencyIncreaseFactor));
+        // The step is the bonus over currencyIncreaseFactor, rounded up, so the count-up takes
+        // about currencyIncreaseFactor ticks whatever the gold total; a step of 0 is raised to 1.
+        int coinIncreasementValue = ((int)Mathf.Ceil(freeCoinValue / (float)currencyIncreaseFactor));
         if(coinIncreasementValue == 0) {
             coinIncreasementValue = 1;
         }

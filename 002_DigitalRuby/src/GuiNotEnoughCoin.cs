@@ -30,8 +30,7 @@ public class GuiNotEnoughCoin : MonoBehaviour {
 		canvasCoinshop.GetComponent<GuiCoinShop>().tapNumber = 1;
 		canvasCoinshop.GetComponent<GuiCoinShop>().updateDisplay(1);
 		canvasCoinshop.SetActive(true);
-		// Plays the click sound a second time as it hides this pop-up.
-		closeCanvas();
+		canvasNotEnoughCoin.SetActive(false);
 	}
 	
 	// Use this for initialization

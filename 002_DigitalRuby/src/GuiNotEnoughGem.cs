@@ -29,7 +29,7 @@ public class GuiNotEnoughGem : MonoBehaviour {
 		canvasCoinshop.GetComponent<GuiCoinShop>().tapNumber = 2;
 		canvasCoinshop.GetComponent<GuiCoinShop>().updateDisplay(2);
 		canvasCoinshop.SetActive(true);
-		closeCanvas();
+		canvasNotEnoughGem.SetActive(false);
 	}
 	
 	// Use this for initialization

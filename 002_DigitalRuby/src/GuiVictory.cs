@@ -89,7 +89,7 @@ public class GuiVictory : MonoBehaviour {
 			StartCoroutine(playCoinSnd());
 			int getCoins = int.Parse(Game.goldText.text);
 		
-			int coinIncreasementValue = (int)Mathf.Ceil(getCoins/currencyIncreaseFactor);
+			int coinIncreasementValue = (int)Mathf.Ceil(getCoins/(float)currencyIncreaseFactor);
 			if(coinIncreasementValue == 0) {
 				coinIncreasementValue = 1;
 			}
@@ -125,7 +125,7 @@ public class GuiVictory : MonoBehaviour {
 			StartCoroutine(playGemSnd());
 			int getGems = int.Parse(Game.gemText.text);
 
-			int gemIncreasementValue = (int)Mathf.Ceil(getGems/currencyIncreaseFactor);
+			int gemIncreasementValue = (int)Mathf.Ceil(getGems/(float)currencyIncreaseFactor);
 			if(gemIncreasementValue == 0) {
 				gemIncreasementValue = 1;
 			}

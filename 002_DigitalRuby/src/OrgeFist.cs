@@ -93,14 +93,14 @@ public class OrgeFist : MonoBehaviour
         {
             directionBullet = -1f;
             Vector3 currentScale = transform.localScale;
-            currentScale.x *= -1;
+            currentScale.x = -Mathf.Abs(currentScale.x);
             transform.localScale = currentScale;
         }
         else
         {
             directionBullet = 1f;
             Vector3 currentScale = transform.localScale;
-            currentScale.x *= 1;
+            currentScale.x = Mathf.Abs(currentScale.x);
             transform.localScale = currentScale;
         }
     }

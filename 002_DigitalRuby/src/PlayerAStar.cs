@@ -511,9 +511,9 @@ public class PlayerAStar : MonoBehaviour
             conefaceRight = 1;
 
         Vector2 originPos = new Vector2(this.transform.position.x, this.transform.position.y + 0.1f);
-        // The far corner's x is (x + rangeOfShooter) times the sign, and the box spans 0.2 units
-        // of height.
-        Vector2 directionPos = new Vector2((this.transform.position.x + rangeOfShooter) * conefaceRight, this.transform.position.y - 0.1f);
+        // The far corner lies rangeOfShooter from x on the side the sign gives, and the box spans
+        // 0.2 units of height.
+        Vector2 directionPos = new Vector2(this.transform.position.x + rangeOfShooter * conefaceRight, this.transform.position.y - 0.1f);
         Collider2D[] collider = Physics2D.OverlapAreaAll(originPos, directionPos, 1 << LayerMask.NameToLayer("Enemy"));
 
         for (int i = 0; i < collider.Length; i++)
@@ -576,7 +576,7 @@ public class PlayerAStar : MonoBehaviour
             conefaceRight = 1;
 
         Vector2 originPos = new Vector2(this.transform.position.x, this.transform.position.y + 0.1f);
-        Vector2 directionPos = new Vector2((this.transform.position.x + rangeOfShooter) * conefaceRight, this.transform.position.y - 0.1f);
+        Vector2 directionPos = new Vector2(this.transform.position.x + rangeOfShooter * conefaceRight, this.transform.position.y - 0.1f);
         Collider2D[] collider = Physics2D.OverlapAreaAll(originPos, directionPos, 1 << LayerMask.NameToLayer("Enemy"));
 
         for (int i = 0; i < collider.Length; i++)
@@ -613,7 +613,8 @@ public class PlayerAStar : MonoBehaviour
         int j = 0;
         int i = 0;
         // When there are fewer enemies than slots, j wraps back to 0, so enemies repeat to fill
-        // the array. Three enemies in ten slots gives each one three or four strikes.
+        // the array. Three enemies in ten slots gives each one three or four strikes. A pass that
+        // found no enemy does not wrap, so the loop ends.
         while (j < collider.Length)
         {
             if (collider[j].gameObject.tag == "enemy")
@@ -636,7 +637,7 @@ public class PlayerAStar : MonoBehaviour
             }
             else if (collider.Length < boltEnemys.Length)
             {
-                if (j >= collider.Length)
+                if (j >= collider.Length && i > 0)
                 {
                     j = 0;
                 }
@@ -1297,9 +1298,8 @@ public class PlayerAStar : MonoBehaviour
         int nextPortalXPos = nextGridX;
 
         int leftSteps = 0;
-        // rightSteps starts at gridWidth and is replaced only if at least one open cell lies to
-        // the right.
-        int rightSteps = this.Game.gridWidth;
+        // Like leftSteps, rightSteps stays 0 when the cell to the right is a wall.
+        int rightSteps = 0;
         int currentXpos = nextPortalXPos;
         int rightGridSetps = 0;
         int leftGridSetps = 0;
@@ -2106,7 +2106,8 @@ public class PlayerAStar : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores base speed and interval, then restarts melee on the base interval.
+    /// Restores base speed and interval, then restarts the attack on the base interval: arrows
+    /// for player2, melee for the others, as activateFever does.
     /// </summary>
     private void deactivateFever()
     {
@@ -2114,9 +2115,17 @@ public class PlayerAStar : MonoBehaviour
         moveSpeed = originMoveSpeed;
         attackInterval = originAttackInterval;
 
-        CancelInvoke("attack");
-        Vector2 center = (Vector2)GameObject.Find(currentGridPosition.x + "," + currentGridPosition.y).transform.position;
-        findCollisionObjectsAndSetCurrentEnemy(center, detectEnemyRange);
+        if (this.tag == "player2")
+        {
+            CancelInvoke("shotArrow");
+            findEnemyInRanageAndArrowShoot();
+        }
+        else
+        {
+            CancelInvoke("attack");
+            Vector2 center = (Vector2)GameObject.Find(currentGridPosition.x + "," + currentGridPosition.y).transform.position;
+            findCollisionObjectsAndSetCurrentEnemy(center, detectEnemyRange);
+        }
     }
 
     public void activateDefense(float durationTime)

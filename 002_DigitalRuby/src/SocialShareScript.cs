@@ -68,8 +68,9 @@ public class SocialShareScript : MonoBehaviour
 		//PLAY CLICK SOUND
 		audio.PlayOneShot(Game._buttonSnd,0.3F);
 		AndroidSocialGate.StartShareIntent(strShareTitle,strVictory+appUrl, tex, "facebook.katana");
-		// The bonus arrives after 2 seconds, however the share turns out. Every press schedules
-		// another call.
+		// The bonus arrives after 2 seconds, however the share turns out. A press within those 2
+		// seconds replaces the pending call, so the bonus comes once.
+		CancelInvoke("setBonusCoin");
 		Invoke("setBonusCoin", 2f);
     }
 	
@@ -77,6 +78,7 @@ public class SocialShareScript : MonoBehaviour
 		//PLAY CLICK SOUND
 		audio.PlayOneShot(Game._buttonSnd,0.3F);
 		AndroidSocialGate.StartShareIntent(strShareTitle,strVictory+appUrl, tex, "twi");
+		CancelInvoke("setBonusCoin");
 		Invoke("setBonusCoin", 2f);
     }
 	
@@ -84,6 +86,7 @@ public class SocialShareScript : MonoBehaviour
 		//PLAY CLICK SOUND
 		audio.PlayOneShot(Game._buttonSnd,0.3F);
 		AndroidSocialGate.StartShareIntent(strShareTitle,strVictory+appUrl, tex, "insta");
+		CancelInvoke("setBonusCoin");
 		Invoke("setBonusCoin", 2f);
     }
 	

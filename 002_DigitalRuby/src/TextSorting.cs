@@ -12,9 +12,13 @@ public class TextSorting : MonoBehaviour
 		// Fixed order so the text draws above sprites on the same sorting layer.
 		LayerOrder = 35;
                 
-                                                            // get the text object renderer on screen and apply the variables to the 
-        GetComponent<CanvasRenderer>().GetComponent<Renderer>().sortingLayerName = SortingLayer;     // supplied ones above.
-        GetComponent<CanvasRenderer>().GetComponent<Renderer>().sortingOrder = LayerOrder;
+        // A UI text has a CanvasRenderer but no Renderer: it gets a canvas of its own, whose sorting
+        // overrides its parent's, and the variables supplied above are applied to it.
+        Canvas canvas = GetComponent<Canvas>();
+        if (canvas == null) canvas = gameObject.AddComponent<Canvas>();
+        canvas.overrideSorting = true;
+        canvas.sortingLayerName = SortingLayer;
+        canvas.sortingOrder = LayerOrder;
     }
   
 }

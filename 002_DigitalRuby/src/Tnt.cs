@@ -110,10 +110,10 @@ public class Tnt : MonoBehaviour
     void FixedUpdate() {
 
         // The linecast runs every physics step until an enemy touches the segment; after that the
-        // bomb is destroyed.
+        // bomb is destroyed at the end of the frame and explodes no more.
         RaycastHit2D[] hit = Physics2D.LinecastAll(OriginPos, DirectionPos);
         foreach (RaycastHit2D rayhit in hit) {
-            if (rayhit.collider.tag == "enemy") {
+            if (rayhit.collider.tag == "enemy" && !isExplosedBomb) {
                 findCollisionObjectsAndReducePower();
                 break;
             }

@@ -134,17 +134,23 @@ namespace SettlersEngine
         public void Update(T item)
         {
             // The item must be in this queue, since its Index is used as a list position.
-            int max = InnerList.Count;
+            int max = InnerList.Count, p, pn;
 
-            while (item.Index - 1 >= 0 && OnCompare(item.Index - 1, item.Index) > 0 )
+            // Up past a larger parent, then down past the smaller of its children, as Push and Pop do.
+            while (item.Index > 0 && OnCompare((item.Index - 1) / 2, item.Index) > 0)
             {
-                SwitchElements(item.Index - 1, item.Index);
+                SwitchElements((item.Index - 1) / 2, item.Index);
             }
 
-            while (item.Index + 1 < max && OnCompare(item.Index + 1, item.Index) < 0)
+            do
             {
-                SwitchElements(item.Index + 1, item.Index);
-            }
+                pn = p = item.Index;
+                if (max > 2 * pn + 1 && OnCompare(p, 2 * pn + 1) > 0) p = 2 * pn + 1;
+                if (max > 2 * pn + 2 && OnCompare(p, 2 * pn + 2) > 0) p = 2 * pn + 2;
+
+                if (p == pn) break;
+                SwitchElements(p, pn);
+            } while (true);
         }
 
         /// <summary>
