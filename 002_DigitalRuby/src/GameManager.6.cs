@@ -238,7 +238,7 @@ public partial class GameManager : MonoBehaviour {
 
 		if (knightSumCount <= 0) {
 			// isGameOver makes defeat run only once. StopAllCoroutines cancels pending enemy
-			// spawns and wave moves, CancelInvoke a next wave already scheduled, and the defeat
+			// spawns and wave moves, and CancelInvoke a next wave already scheduled; the defeat
 			// screen comes up 2 seconds later.
 			if (!isGameOver) {
 
