@@ -1,4 +1,4 @@
-// 001_part and the loose scripts, added as a user does with Add Component.
+// The Connect button, the click-to-spawn particle and the loose scripts, added as a user does with Add Component.
 using Xunit;
 
 namespace Tests
