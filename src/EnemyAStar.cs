@@ -614,43 +614,43 @@ public class EnemyAStar : MonoBehaviour {
 			currentEnemyYPos = currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y;
 
             // overlaped - set surround random position
-            int maxX = currentEnemyXPos - 1;
-            int minX = currentEnemyXPos + 1;
+            int leftX = currentEnemyXPos - 1;
+            int rightX = currentEnemyXPos + 1;
 
-            int tx = currentGridPosition.x;
-            while (!Game.grid[tx, currentGridPosition.y].IsWall) {
-                tx--;
-                if (tx < 0) {
-                    tx = 0;
+            int leftEdgeX = currentGridPosition.x;
+            while (!Game.grid[leftEdgeX, currentGridPosition.y].IsWall) {
+                leftEdgeX--;
+                if (leftEdgeX < 0) {
+                    leftEdgeX = 0;
                     break;
                 }
             }
-            int uX = currentGridPosition.x;
-            while (!Game.grid[uX, currentGridPosition.y].IsWall) {
-                uX++;
-                if (uX >= Game.gridWidth - 1) {
-                    uX = Game.gridWidth - 1;
+            int rightEdgeX = currentGridPosition.x;
+            while (!Game.grid[rightEdgeX, currentGridPosition.y].IsWall) {
+                rightEdgeX++;
+                if (rightEdgeX >= Game.gridWidth - 1) {
+                    rightEdgeX = Game.gridWidth - 1;
                     break;
                 }
             }
-            if (tx != 0) {
-                tx++;
+            if (leftEdgeX != 0) {
+                leftEdgeX++;
             }
-            if (uX != Game.gridWidth - 1) {
-                uX--;
+            if (rightEdgeX != Game.gridWidth - 1) {
+                rightEdgeX--;
             }
-            if (maxX < tx) {
-                maxX = tx;
-                if (maxX <= 0) {
-                    maxX = 0;
+            if (leftX < leftEdgeX) {
+                leftX = leftEdgeX;
+                if (leftX <= 0) {
+                    leftX = 0;
                 }
-            } else if (minX > uX) {
-                minX = uX;
+            } else if (rightX > rightEdgeX) {
+                rightX = rightEdgeX;
             }
 
-            if (minX == Game.gridWidth
-                || Game.grid[maxX, currentEnemyYPos].IsWall
-                || Game.grid[minX, currentEnemyYPos].IsWall) {
+            if (rightX == Game.gridWidth
+                || Game.grid[leftX, currentEnemyYPos].IsWall
+                || Game.grid[rightX, currentEnemyYPos].IsWall) {
 
                 overlappedState = true;
                 Invoke("deactivateOverlappedState", 1f);
@@ -667,10 +667,10 @@ public class EnemyAStar : MonoBehaviour {
 
                 int rand = (UnityEngine.Random.Range(0, 2) == 0) ? -1 : 1;
 
-                if (currentEnemyXPos + rand >= uX) {
-                    overlappedGridPosition.x = uX - 1;
-                } else if (currentEnemyXPos + rand <= tx) {
-                    overlappedGridPosition.x = tx + 1;
+                if (currentEnemyXPos + rand >= rightEdgeX) {
+                    overlappedGridPosition.x = rightEdgeX - 1;
+                } else if (currentEnemyXPos + rand <= leftEdgeX) {
+                    overlappedGridPosition.x = leftEdgeX + 1;
                 } else {
                     overlappedGridPosition.x = currentEnemyXPos + rand;
                 }
@@ -683,100 +683,100 @@ public class EnemyAStar : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Picks the knockback target away from the knight. There is a 1-in-9 chance of a 1 to 3 cell
+	/// Picks the knockback target away from the knight. There is a 1-in-9 chance of a 1 to 4 cell
 	/// push, because the integer Range(1,10) has one hit in nine and the float Range(1,5) is
 	/// truncated. Otherwise the target is the current cell. The target is kept inside the open row
 	/// segment or column and never placed on the knight's cell.
 	/// </summary>
 	private void resetKnockBackPosition() {
-        int rn = UnityEngine.Random.Range(1, 10);
-        int randNumber;
+        int knockBackRoll = UnityEngine.Random.Range(1, 10);
+        int knockBackDistance;
 
-        if (rn == 1) {
-            randNumber = (int)UnityEngine.Random.Range(minKnockBackRange, maxKnockBackRange);
+        if (knockBackRoll == 1) {
+            knockBackDistance = (int)UnityEngine.Random.Range(minKnockBackRange, maxKnockBackRange);
         } else {
-            randNumber = 0;
+            knockBackDistance = 0;
         }
 
-        int maxX = currentGridPosition.x - 1;
-        int minX = currentGridPosition.x + 1;
+        int leftX = currentGridPosition.x - 1;
+        int rightX = currentGridPosition.x + 1;
 
-        int tx = currentGridPosition.x;
+        int leftEdgeX = currentGridPosition.x;
         // Scans left until a wall or column 0 is reached. The wall cell is then excluded by the
-        // tx++ that follows.
-        while (!Game.grid[tx, currentGridPosition.y].IsWall) {
-            tx--;
-            if (tx < 0) {
-                tx = 0;
+        // leftEdgeX++ that follows.
+        while (!Game.grid[leftEdgeX, currentGridPosition.y].IsWall) {
+            leftEdgeX--;
+            if (leftEdgeX < 0) {
+                leftEdgeX = 0;
                 break;
             }
         }
-        int uX = currentGridPosition.x;
-        while (!Game.grid[uX, currentGridPosition.y].IsWall) {
-            uX++;
-            if (uX >= Game.gridWidth - 1) {
-                uX = Game.gridWidth - 1;
+        int rightEdgeX = currentGridPosition.x;
+        while (!Game.grid[rightEdgeX, currentGridPosition.y].IsWall) {
+            rightEdgeX++;
+            if (rightEdgeX >= Game.gridWidth - 1) {
+                rightEdgeX = Game.gridWidth - 1;
                 break;
             }
         }
-        if (tx != 0) {
-            tx++;
+        if (leftEdgeX != 0) {
+            leftEdgeX++;
         }
-        if (uX != Game.gridWidth - 1) {
-            uX--;
+        if (rightEdgeX != Game.gridWidth - 1) {
+            rightEdgeX--;
         }
-        if (maxX < tx) {
-            maxX = tx;
-            if (maxX <= 0) {
-                maxX = 0;
+        if (leftX < leftEdgeX) {
+            leftX = leftEdgeX;
+            if (leftX <= 0) {
+                leftX = 0;
             }
-        } else if (minX > uX) {
-            minX = uX;
+        } else if (rightX > rightEdgeX) {
+            rightX = rightEdgeX;
         }
 
-        if (minX == Game.gridWidth
-            || Game.grid[maxX, currentGridPosition.y].IsWall
-            || Game.grid[minX, currentGridPosition.y].IsWall) {
+        if (rightX == Game.gridWidth
+            || Game.grid[leftX, currentGridPosition.y].IsWall
+            || Game.grid[rightX, currentGridPosition.y].IsWall) {
 
-            int ty = currentGridPosition.y;
-            while (!Game.grid[currentGridPosition.x, ty].IsWall) {
-                ty++;
-                if (ty >= Game.gridHeight) {
-                    ty = Game.gridHeight;
+            int topEdgeY = currentGridPosition.y;
+            while (!Game.grid[currentGridPosition.x, topEdgeY].IsWall) {
+                topEdgeY++;
+                if (topEdgeY >= Game.gridHeight) {
+                    topEdgeY = Game.gridHeight;
                     break;
                 }
             }
-            int uY = currentGridPosition.y;
-            while (!Game.grid[currentGridPosition.x, uY].IsWall) {
-                uY--;
+            int bottomEdgeY = currentGridPosition.y;
+            while (!Game.grid[currentGridPosition.x, bottomEdgeY].IsWall) {
+                bottomEdgeY--;
                 // The downward scan stops at row 1, so row 0 is never chosen as a knockback
                 // target.
-                if (uY < 1) {
-                    uY = 1;
+                if (bottomEdgeY < 1) {
+                    bottomEdgeY = 1;
                     break;
                 }
             }
-            if (uY != 1) {
-                uY++;
+            if (bottomEdgeY != 1) {
+                bottomEdgeY++;
             }
-            // ty steps back one cell in both cases. When it was clamped to gridHeight, this brings
-            // it to the top valid row.
-            if (ty != Game.gridHeight) {
-                ty--;
+            // topEdgeY steps back one cell in both cases. When it was clamped to gridHeight, this
+            // brings it to the top valid row.
+            if (topEdgeY != Game.gridHeight) {
+                topEdgeY--;
             } else {
-                ty--;
+                topEdgeY--;
             }
 
             if (currentGridPosition.y < currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y) {
 
                 knockBackGridPosition.x = currentGridPosition.x;
-                knockBackGridPosition.y = currentGridPosition.y - randNumber;
+                knockBackGridPosition.y = currentGridPosition.y - knockBackDistance;
 
-                if (knockBackGridPosition.y <= uY) {
-                    if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y == uY) {
-                        knockBackGridPosition.y = uY + 1;
+                if (knockBackGridPosition.y <= bottomEdgeY) {
+                    if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y == bottomEdgeY) {
+                        knockBackGridPosition.y = bottomEdgeY + 1;
                     } else {
-                        knockBackGridPosition.y = uY;
+                        knockBackGridPosition.y = bottomEdgeY;
                     }
                 }
 
@@ -784,13 +784,13 @@ public class EnemyAStar : MonoBehaviour {
             } else {
 
                 knockBackGridPosition.x = currentGridPosition.x;
-                knockBackGridPosition.y = currentGridPosition.y + randNumber;
+                knockBackGridPosition.y = currentGridPosition.y + knockBackDistance;
 
-                if (knockBackGridPosition.y >= ty) {
-                    if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y == ty) {
-                        knockBackGridPosition.y = ty - 1;
+                if (knockBackGridPosition.y >= topEdgeY) {
+                    if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y == topEdgeY) {
+                        knockBackGridPosition.y = topEdgeY - 1;
                     } else {
-                        knockBackGridPosition.y = ty;
+                        knockBackGridPosition.y = topEdgeY;
                     }
                 }
 
@@ -798,18 +798,18 @@ public class EnemyAStar : MonoBehaviour {
             }
         } else if (currentGridPosition.x < currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x) {
 
-            knockBackGridPosition.x = currentGridPosition.x - randNumber;
-            if (knockBackGridPosition.x <= tx) {
-                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == tx) {
-                    knockBackGridPosition.x = tx + 1;
+            knockBackGridPosition.x = currentGridPosition.x - knockBackDistance;
+            if (knockBackGridPosition.x <= leftEdgeX) {
+                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == leftEdgeX) {
+                    knockBackGridPosition.x = leftEdgeX + 1;
                 } else {
-                    knockBackGridPosition.x = tx;
+                    knockBackGridPosition.x = leftEdgeX;
                 }
-            } else if (knockBackGridPosition.x >= uX) {
-                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == uX) {
-                    knockBackGridPosition.x = uX - 1;
+            } else if (knockBackGridPosition.x >= rightEdgeX) {
+                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == rightEdgeX) {
+                    knockBackGridPosition.x = rightEdgeX - 1;
                 } else {
-                    knockBackGridPosition.x = uX;
+                    knockBackGridPosition.x = rightEdgeX;
                 }
             }
             knockBackGridPosition.y = currentGridPosition.y;
@@ -817,19 +817,19 @@ public class EnemyAStar : MonoBehaviour {
             endGridPosition = knockBackGridPosition;
         } else {
 
-            knockBackGridPosition.x = currentGridPosition.x + randNumber;
+            knockBackGridPosition.x = currentGridPosition.x + knockBackDistance;
 
-			if (knockBackGridPosition.x <= tx) {
-				if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == tx) {
-                    knockBackGridPosition.x = tx + 1;
+			if (knockBackGridPosition.x <= leftEdgeX) {
+				if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == leftEdgeX) {
+                    knockBackGridPosition.x = leftEdgeX + 1;
                 } else {
-                    knockBackGridPosition.x = tx;
+                    knockBackGridPosition.x = leftEdgeX;
                 }
-            } else if (knockBackGridPosition.x >= uX) {
-				if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == uX) {
-                    knockBackGridPosition.x = uX - 1;
+            } else if (knockBackGridPosition.x >= rightEdgeX) {
+				if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == rightEdgeX) {
+                    knockBackGridPosition.x = rightEdgeX - 1;
                 } else {
-                    knockBackGridPosition.x = uX;
+                    knockBackGridPosition.x = rightEdgeX;
                 }
             }
             knockBackGridPosition.y = currentGridPosition.y;
@@ -840,12 +840,10 @@ public class EnemyAStar : MonoBehaviour {
 
     private Color getRandomColor()
     {
-        Color c = new Color(
+        return new Color(
             UnityEngine.Random.Range(0.0f, 1.0f),
             UnityEngine.Random.Range(0.0f, 1.0f),
             UnityEngine.Random.Range(0.0f, 1.0f));
-
-        return c;
     }
 
     private void setAnimSpeed()
@@ -1056,50 +1054,50 @@ public class EnemyAStar : MonoBehaviour {
 			currentEnemyXPos = currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x;
 			currentEnemyYPos = currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y;
 
-            // maxX and minX start at the cells to the left and right of the knight. tx and uX
-            // become the first and last open cells of the knight's row segment.
-            int maxX = currentEnemyXPos - 1;
-            int minX = currentEnemyXPos + 1;
+            // leftX and rightX start at the cells to the left and right of the knight. leftEdgeX and
+            // rightEdgeX become the first and last open cells of the knight's row segment.
+            int leftX = currentEnemyXPos - 1;
+            int rightX = currentEnemyXPos + 1;
 
-            int tx = currentEnemyXPos;
-            while (!Game.grid[tx, currentEnemyYPos].IsWall) {
-                tx--;
-                if (tx < 0) {
-                    tx = 0;
+            int leftEdgeX = currentEnemyXPos;
+            while (!Game.grid[leftEdgeX, currentEnemyYPos].IsWall) {
+                leftEdgeX--;
+                if (leftEdgeX < 0) {
+                    leftEdgeX = 0;
                     break;
                 }
             }
-            int uX = currentEnemyXPos;
-            while (!Game.grid[uX, currentEnemyYPos].IsWall) {
-                uX++;
-                if (uX >= Game.gridWidth - 1) {
-                    uX = Game.gridWidth - 1;
+            int rightEdgeX = currentEnemyXPos;
+            while (!Game.grid[rightEdgeX, currentEnemyYPos].IsWall) {
+                rightEdgeX++;
+                if (rightEdgeX >= Game.gridWidth - 1) {
+                    rightEdgeX = Game.gridWidth - 1;
                     break;
                 }
             }
 
-            if (tx != 0) {
-                tx++;
+            if (leftEdgeX != 0) {
+                leftEdgeX++;
             }
-            if (uX != Game.gridWidth - 1) {
-                uX--;
+            if (rightEdgeX != Game.gridWidth - 1) {
+                rightEdgeX--;
             }
 
-            if (maxX < tx) {
-                maxX = tx;
-                if (maxX <= 0) {
-                    maxX = 0;
+            if (leftX < leftEdgeX) {
+                leftX = leftEdgeX;
+                if (leftX <= 0) {
+                    leftX = 0;
                 }
-            } else if (minX > uX) {
-                minX = uX;
+            } else if (rightX > rightEdgeX) {
+                rightX = rightEdgeX;
             }
 
             // The left probe moves one more cell left unless it is already at column 0.
-            if (maxX != 0) maxX--;
+            if (leftX != 0) leftX--;
 
-            if ((Game.grid[maxX, currentEnemyYPos].IsWall && minX == Game.gridWidth)
-                || (maxX == 0 && Game.grid[minX, currentEnemyYPos].IsWall)
-                || (Game.grid[maxX, currentEnemyYPos].IsWall && Game.grid[minX, currentEnemyYPos].IsWall)) {
+            if ((Game.grid[leftX, currentEnemyYPos].IsWall && rightX == Game.gridWidth)
+                || (leftX == 0 && Game.grid[rightX, currentEnemyYPos].IsWall)
+                || (Game.grid[leftX, currentEnemyYPos].IsWall && Game.grid[rightX, currentEnemyYPos].IsWall)) {
 
                 endGridPosition.x = currentEnemyXPos;
 
@@ -1117,8 +1115,8 @@ public class EnemyAStar : MonoBehaviour {
                 // jumpKnightTrackingPostion.
                 jumpKnightTrackingPostion();
             } else if (currentGridPosition.x < currentEnemyXPos) {
-                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == uX) {
-                    endGridPosition.x = uX - 1;
+                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == rightEdgeX) {
+                    endGridPosition.x = rightEdgeX - 1;
                     endGridPosition.y = currentEnemyYPos;
                 } else if (!Game.grid[currentEnemyXPos - 1, currentGridPosition.y].IsWall) {
                     endGridPosition.x = currentEnemyXPos - 1;
@@ -1134,8 +1132,8 @@ public class EnemyAStar : MonoBehaviour {
                     endGridPosition.y = currentEnemyYPos;
                 }
             } else if (currentGridPosition.x > currentEnemyXPos) {
-                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == tx) {
-                    endGridPosition.x = tx + 1;
+                if (currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x == leftEdgeX) {
+                    endGridPosition.x = leftEdgeX + 1;
                     endGridPosition.y = currentEnemyYPos;
                 } else if (!Game.grid[currentEnemyXPos + 1, currentGridPosition.y].IsWall) {
                     endGridPosition.x = currentEnemyXPos + 1;
@@ -1167,41 +1165,41 @@ public class EnemyAStar : MonoBehaviour {
 		currentEnemyXPos = currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.x;
 		currentEnemyYPos = currentEnemy.GetComponent<PlayerAStar>().currentGridPosition.y;
 
-        int maxX = currentEnemyXPos - 1;
-        int minX = currentEnemyXPos + 1;
+        int leftX = currentEnemyXPos - 1;
+        int rightX = currentEnemyXPos + 1;
 
-        int tx = currentEnemyXPos;
-        while (!Game.grid[tx, currentEnemyYPos].IsWall) {
-            tx--;
-            if (tx < 0) {
-                tx = 0;
+        int leftEdgeX = currentEnemyXPos;
+        while (!Game.grid[leftEdgeX, currentEnemyYPos].IsWall) {
+            leftEdgeX--;
+            if (leftEdgeX < 0) {
+                leftEdgeX = 0;
                 break;
             }
         }
-        int uX = currentEnemyXPos;
-        while (!Game.grid[uX, currentEnemyYPos].IsWall) {
-            uX++;
-            if (uX >= Game.gridWidth - 1) {
-                uX = Game.gridWidth - 1;
+        int rightEdgeX = currentEnemyXPos;
+        while (!Game.grid[rightEdgeX, currentEnemyYPos].IsWall) {
+            rightEdgeX++;
+            if (rightEdgeX >= Game.gridWidth - 1) {
+                rightEdgeX = Game.gridWidth - 1;
                 break;
             }
         }
-        if (tx != 0) {
-            tx++;
+        if (leftEdgeX != 0) {
+            leftEdgeX++;
         }
-        if (uX != Game.gridWidth - 1) {
-            uX--;
+        if (rightEdgeX != Game.gridWidth - 1) {
+            rightEdgeX--;
         }
-        if (maxX < tx) {
-            maxX = tx;
-            if (maxX <= 0) {
-                maxX = 0;
+        if (leftX < leftEdgeX) {
+            leftX = leftEdgeX;
+            if (leftX <= 0) {
+                leftX = 0;
             }
-        } else if (minX > uX) {
-            minX = uX;
+        } else if (rightX > rightEdgeX) {
+            rightX = rightEdgeX;
         }
 
-        if (Game.grid[maxX, currentEnemyYPos].IsWall && Game.grid[minX, currentEnemyYPos].IsWall) {
+        if (Game.grid[leftX, currentEnemyYPos].IsWall && Game.grid[rightX, currentEnemyYPos].IsWall) {
             int rand = (UnityEngine.Random.Range(0, 2) == 0) ? -1 : 1;
 
             overlappedGridPosition.x = currentEnemyXPos;
@@ -1210,10 +1208,10 @@ public class EnemyAStar : MonoBehaviour {
         } else {
             int rand = (UnityEngine.Random.Range(0, 2) == 0) ? -1 : 1;
 
-            if (currentEnemyXPos + rand > uX) {
-                overlappedGridPosition.x = uX;
-            } else if (currentEnemyXPos + rand < tx) {
-                overlappedGridPosition.x = tx;
+            if (currentEnemyXPos + rand > rightEdgeX) {
+                overlappedGridPosition.x = rightEdgeX;
+            } else if (currentEnemyXPos + rand < leftEdgeX) {
+                overlappedGridPosition.x = leftEdgeX;
             } else {
                 overlappedGridPosition.x = currentEnemyXPos + rand;
             }
@@ -1652,7 +1650,8 @@ public class EnemyAStar : MonoBehaviour {
 			}
             
 			// Doubling the maximum and copying it into the minimum makes the death knockback range
-			// fixed. Example: 5 becomes 10, so the range is Range(10,10) = 10 whenever rn is 1.
+			// fixed. Example: 5 becomes 10, so the range is Range(10,10) = 10 whenever knockBackRoll
+			// is 1.
 			maxKnockBackRange *= 2f;
 			minKnockBackRange = maxKnockBackRange;
 
@@ -1675,7 +1674,7 @@ public class EnemyAStar : MonoBehaviour {
             StartCoroutine("multiCoinGems");
         } else {
 			// The integer Range(0,100) gives 0 to 99, so cases 0 to 3 mean a 4% gem chance.
-			int goldVal = (int)UnityEngine.Random.RandomRange(0,100);
+			int goldVal = UnityEngine.Random.RandomRange(0,100);
 			switch(goldVal) {
 			   case 0:
 			   case 1:
@@ -1720,7 +1719,7 @@ public class EnemyAStar : MonoBehaviour {
 				}
             }
 			// Cases 1 to 10 give a gem for 10 of the 100 values. Value 0 gives a coin.
-			int goldVal = (int)UnityEngine.Random.RandomRange(0,100);
+			int goldVal = UnityEngine.Random.RandomRange(0,100);
             switch(goldVal) {
 			   case 1:
 			   case 2: 
@@ -1749,16 +1748,16 @@ public class EnemyAStar : MonoBehaviour {
     }
 
     private void createCoin() {
-        GameObject testCoin = Game.GetPooledObjectCoinGameObject();
-		testCoin.gameObject.GetComponent<Coin>().gold = gold;
-        testCoin.transform.position = transform.parent.position;
-		testCoin.gameObject.SetActive(true);
+        GameObject coin = Game.GetPooledObjectCoinGameObject();
+		coin.gameObject.GetComponent<Coin>().gold = gold;
+        coin.transform.position = transform.parent.position;
+		coin.gameObject.SetActive(true);
     }
 
     private void createGem() {
-        GameObject testGem = Game.GetPooledObjectGemGameObject();
-		testGem.transform.position = transform.parent.position;
-		testGem.gameObject.SetActive(true);
+        GameObject gem = Game.GetPooledObjectGemGameObject();
+		gem.transform.position = transform.parent.position;
+		gem.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -2226,7 +2225,7 @@ public class EnemyAStar : MonoBehaviour {
 			anim.SetBool("attack",true);
 			
 			Vector3 mouthPoint;
-			Vector3 startBolt = objEnemy.transform.position;
+			Vector3 boltEnd = objEnemy.transform.position;
 			
 			if (faceright) {
 				mouthPoint = leftFaceMouthPoint.transform.position;
@@ -2235,7 +2234,7 @@ public class EnemyAStar : MonoBehaviour {
 			}
 
 			Game.GetComponent<CallBolt>().start = mouthPoint;
-            Game.GetComponent<CallBolt>().end = startBolt;
+            Game.GetComponent<CallBolt>().end = boltEnd;
             Game.GetComponent<CallBolt>().myLightningTintColor = Color.white;
             Game.GetComponent<CallBolt>().myGlowTintColor = Color.red;
             Game.GetComponent<CallBolt>().trunkWidth = 0.30861f;
@@ -2562,7 +2561,7 @@ public class EnemyAStar : MonoBehaviour {
 			anim.SetBool("attack",true);
 			
 			Vector3 mouthPoint;
-			Vector3 startBolt = objEnemy.transform.position;
+			Vector3 boltEnd = objEnemy.transform.position;
 			
 			if (faceright) {
 				mouthPoint = leftFaceMouthPoint.transform.position;
@@ -2571,7 +2570,7 @@ public class EnemyAStar : MonoBehaviour {
 			}
 
 			Game.GetComponent<CallBolt>().start = mouthPoint;
-            Game.GetComponent<CallBolt>().end = startBolt;
+            Game.GetComponent<CallBolt>().end = boltEnd;
             Game.GetComponent<CallBolt>().myLightningTintColor = Color.white;
             Game.GetComponent<CallBolt>().myGlowTintColor = Color.red;
             Game.GetComponent<CallBolt>().trunkWidth = 0.40861f;
@@ -2639,12 +2638,12 @@ public class EnemyAStar : MonoBehaviour {
 			float valX = UnityEngine.Random.Range(-6f,6f);
 			float valY = 10;
 			float valZ = 0;
-			Vector3 mouthPoint = new Vector3(valX,valY,valZ);
+			Vector3 boltStart = new Vector3(valX,valY,valZ);
 				
-			Vector3 startBolt = objEnemy.transform.position;
+			Vector3 boltEnd = objEnemy.transform.position;
 			
-			Game.GetComponent<CallBolt>().start = mouthPoint;
-            Game.GetComponent<CallBolt>().end = startBolt;
+			Game.GetComponent<CallBolt>().start = boltStart;
+            Game.GetComponent<CallBolt>().end = boltEnd;
             Game.GetComponent<CallBolt>().myLightningTintColor = Color.white;
             Game.GetComponent<CallBolt>().myGlowTintColor = Color.red;
             Game.GetComponent<CallBolt>().trunkWidth = 0.64861f;
