@@ -15,8 +15,7 @@ public class FireFollow : MonoBehaviour {
     float GetAngle()
     {
         Vector3 dir = enemy.transform.position - transform.position;
-        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        return angle;
+        return Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
     }
 
     // Update is called once per frame

@@ -184,8 +184,7 @@ public void selectItems(int itemNum){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
 			// Instant-use items spend one count at once. The scene object is found by name, and
 			// that name has to match a branch in reduceCountItem, or no count is taken.
-			var tempreduceItem = GameObject.Find ("frostTime");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("frostTime"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -194,8 +193,7 @@ public void selectItems(int itemNum){
 			frostItem ();
 		}else if(itemNum == 62 && countHeal1 > 0){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
-			var tempreduceItem = GameObject.Find ("heal1");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("heal1"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -203,8 +201,7 @@ public void selectItems(int itemNum){
 			heal1Item (heal1ItemValue);
 		}else if(itemNum == 63 && countHeal2 > 0){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
-			var tempreduceItem = GameObject.Find ("heal2");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("heal2"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -212,8 +209,7 @@ public void selectItems(int itemNum){
 			heal2Item ();
 		}else if(itemNum == 64 && countPowerUp > 0){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
-			var tempreduceItem = GameObject.Find ("powerUp");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("powerUp"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -221,8 +217,7 @@ public void selectItems(int itemNum){
 			powerUpItem ();
 		}else if(itemNum == 65 && countFever > 0){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
-			var tempreduceItem = GameObject.Find ("fever");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("fever"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -230,8 +225,7 @@ public void selectItems(int itemNum){
 			feverItem ();
 		}else if(itemNum == 66 && countDefense > 0){
 			audio.PlayOneShot (_buttonSnd, 0.3f);
-			var tempreduceItem = GameObject.Find ("defense");
-			reduceCountItem (tempreduceItem);
+			reduceCountItem (GameObject.Find ("defense"));
 			isOpenedItemBox = false;
 			itemBox.SetActive(false);
 			plusMinusIcon.transform.localScale = Vector3.one * 250;
@@ -512,7 +506,7 @@ public void selectItems(int itemNum){
 		// never shrinks.
 		if (willGrowDamageGUIText)
 		{
-			Text obj = (Text)Instantiate(damageGUIText );
+			Text obj = Instantiate(damageGUIText );
 			DamageGUITextPooledObjects.Add(obj);
 			return obj;
 		}
@@ -546,7 +540,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowNormalFXKnight)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(normalFxKnight );
+			ParticleSystem obj = Instantiate(normalFxKnight );
 			NormalFXKnightPooledObjects.Add(obj);
 			return obj;
 		}
@@ -572,7 +566,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowCriticalFXKnight)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(criticalFxKnight );
+			ParticleSystem obj = Instantiate(criticalFxKnight );
 			CriticalFXKnightPooledObjects.Add(obj);
 			return obj;
 		}
@@ -599,7 +593,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowNormalFXMonster)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(normalFxMonster );
+			ParticleSystem obj = Instantiate(normalFxMonster );
 			NormalFXMonsterPooledObjects.Add(obj);
 			return obj;
 		}
@@ -625,7 +619,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowCriticalMonster)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(criticalFxMonster );
+			ParticleSystem obj = Instantiate(criticalFxMonster );
 			CriticalFXMonsterPooledObjects.Add(obj);
 			return obj;
 		}
@@ -651,7 +645,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowDie)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(dieFx );
+			ParticleSystem obj = Instantiate(dieFx );
 			DiePooledObjects.Add(obj);
 			return obj;
 		}
@@ -677,7 +671,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowExplosion)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(explosionFX );
+			ParticleSystem obj = Instantiate(explosionFX );
 			ExplosionPooledObjects.Add(obj);
 			return obj;
 		}
@@ -703,7 +697,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowExplosionText)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(explosionTextFX );
+			ParticleSystem obj = Instantiate(explosionTextFX );
 			ExplosionTextPooledObjects.Add(obj);
 			return obj;
 		}
@@ -729,7 +723,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowFireBallKnight)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(fireBallKnightFX );
+			ParticleSystem obj = Instantiate(fireBallKnightFX );
 			FireBallKnightPooledObjects.Add(obj);
 			return obj;
 		}
@@ -755,7 +749,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowFireBallDuck)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(fireBallDuckFX );
+			ParticleSystem obj = Instantiate(fireBallDuckFX );
 			FireBallDuckPooledObjects.Add(obj);
 			return obj;
 		}
@@ -781,7 +775,7 @@ public void selectItems(int itemNum){
 		
 		if (willGrowMeteor)
 		{
-			ParticleSystem obj = (ParticleSystem)Instantiate(meteorFX );
+			ParticleSystem obj = Instantiate(meteorFX );
 			MeteorPooledObjects.Add(obj);
 			return obj;
 		}

@@ -87,7 +87,7 @@ public partial class GameManager : MonoBehaviour {
 
         // Growth has no upper bound. Each call made while all items are busy adds one more clone.
         if (willGrowMonsterMeteor) {
-            ParticleSystem go = Instantiate(monsterMeteorFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(monsterMeteorFX);
             MonsterMeteorPooledObjects.Add(go);
             return go;
         } else {
@@ -119,7 +119,7 @@ public partial class GameManager : MonoBehaviour {
         }
 
         if (willGrowFireBallMonster) {
-            ParticleSystem go = Instantiate(fireBallMonsterFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(fireBallMonsterFX);
             FireBallMonsterPooledObjects.Add(go);
             return go;
         } else {
@@ -148,7 +148,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowOrgeFist1) {
-            GameObject go = Instantiate(orgeFist1GameObject) as GameObject;
+            GameObject go = Instantiate(orgeFist1GameObject);
             OrgeFist1PooledObjects.Add(go);
             return go;
         } else {
@@ -168,7 +168,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowOrgeFist2) {
-            GameObject go = Instantiate(orgeFist2GameObject) as GameObject;
+            GameObject go = Instantiate(orgeFist2GameObject);
             OrgeFist2PooledObjects.Add(go);
             return go;
         } else {
@@ -188,7 +188,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowOrgeFist3) {
-            GameObject go = Instantiate(orgeFist3GameObject) as GameObject;
+            GameObject go = Instantiate(orgeFist3GameObject);
             OrgeFist3PooledObjects.Add(go);
             return go;
         } else {
@@ -208,7 +208,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowOrgeGoldFist1) {
-            GameObject go = Instantiate(orgeGoldFist1GameObject) as GameObject;
+            GameObject go = Instantiate(orgeGoldFist1GameObject);
             OrgeGoldFist1PooledObjects.Add(go);
             return go;
         } else {
@@ -228,7 +228,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowOrgeGoldFist2) {
-            GameObject go = Instantiate(orgeGoldFist2GameObject) as GameObject;
+            GameObject go = Instantiate(orgeGoldFist2GameObject);
             OrgeGoldFist2PooledObjects.Add(go);
             return go;
         } else {
@@ -256,7 +256,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowExplosionBurst) {
-            ParticleSystem go = Instantiate(explosionBurstFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(explosionBurstFX);
             ExplosionBurstPooledObjects.Add(go);
             return go;
         } else {
@@ -280,7 +280,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowBulletExplosion) {
-            ParticleSystem go = Instantiate(bulletExplosionFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(bulletExplosionFX);
             BulletExplosionPooledObjects.Add(go);
             return go;
         } else {
@@ -309,7 +309,7 @@ public partial class GameManager : MonoBehaviour {
         }
 
         if (willGrowBulletGameObject) {
-            GameObject go = Instantiate(bulletGameObject) as GameObject;
+            GameObject go = Instantiate(bulletGameObject);
             BulletGameObjectPooledObjects.Add(go);
             return go;
         } else {
@@ -334,7 +334,7 @@ public partial class GameManager : MonoBehaviour {
         }
 
         if (willGrowArrowGameObject) {
-            GameObject go = Instantiate(arrowGameObject) as GameObject;
+            GameObject go = Instantiate(arrowGameObject);
             ArrowGameObjectPooledObjects.Add(go);
             return go;
         } else {
@@ -363,7 +363,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowCoinGameObject) {
-            GameObject go = Instantiate(coinGameObject) as GameObject;
+            GameObject go = Instantiate(coinGameObject);
             CoinGameObjectPooledObjects.Add(go);
             return go;
         } else {
@@ -389,7 +389,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowGemGameObject) {
-            GameObject go = Instantiate(gemGameObject) as GameObject;
+            GameObject go = Instantiate(gemGameObject);
             GemGameObjectPooledObjects.Add(go);
             return go;
         } else {
@@ -419,7 +419,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowIceBall) {
-            ParticleSystem go = Instantiate(iceBallFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(iceBallFX);
             IceBallPooledObjects.Add(go);
             return go;
         } else {
@@ -444,7 +444,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowMonsterIceBall) {
-            ParticleSystem go = Instantiate(monsterIceBallFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(monsterIceBallFX);
             MonsterIceBallPooledObjects.Add(go);
             return go;
         } else {
@@ -470,7 +470,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowIceHit) {
-            ParticleSystem go = Instantiate(iceHitFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(iceHitFX);
             IceHitPooledObjects.Add(go);
             return go;
         } else {
@@ -495,7 +495,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowIceStorm) {
-            ParticleSystem go = Instantiate(iceStormFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(iceStormFX);
             IceStormPooledObjects.Add(go);
             return go;
         } else {
@@ -520,7 +520,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowIceStone) {
-            GameObject go = Instantiate(iceStone) as GameObject;
+            GameObject go = Instantiate(iceStone);
             IceStonePooledObjects.Add(go);
             return go;
         } else {
@@ -544,7 +544,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowSpawnFX) {
-            ParticleSystem go = Instantiate(SpawnFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(SpawnFX);
             SpawnFXPooledObjects.Add(go);
             return go;
         } else {
@@ -568,7 +568,7 @@ public partial class GameManager : MonoBehaviour {
         }
         
         if (willGrowStun) {
-            ParticleSystem go = Instantiate(stunFX) as ParticleSystem;
+            ParticleSystem go = Instantiate(stunFX);
             StunFXPooledObjects.Add(go);
             return go;
         } else {

@@ -482,8 +482,6 @@ public partial class GameManager : MonoBehaviour {
 
 	public void createMagicThunderBolt(GameObject objEnemy){
 		if (objEnemy != null) {
-			GameObject currentKnight=GameObject.FindWithTag ("player2");
-			
 			// The bolt starts from a random x in [-6, 6) at height 10 and ends at the enemy's
 			// current world position.
 			float xPosition= UnityEngine.Random.Range (-6f, 6f);

@@ -137,19 +137,19 @@ public partial class GameManager : MonoBehaviour {
 	public void nextStage() {
 		audio.PlayOneShot(_buttonSnd, 0.3f);
 		////再上一层去的
-		string[] temp = Application.loadedLevelName.Split('_');
-		int num = int.Parse(temp[1]);
+		string[] splitter = Application.loadedLevelName.Split('_');
+		int stageNum = int.Parse(splitter[1]);
 		// After stages 7, 14, 21 and 28 the next number is saved as a small negative (7 gives -8);
 		// every other stage is scaled by -1000 (3 gives -4000), so the two cases stay apart.
-		if (num == 7 || num == 14 || num == 21 || num == 28) {
-			num += 1;
-			num *= -1;
+		if (stageNum == 7 || stageNum == 14 || stageNum == 21 || stageNum == 28) {
+			stageNum += 1;
+			stageNum *= -1;
 		} else {
-			num += 1;
-			num *= -1000;
+			stageNum += 1;
+			stageNum *= -1000;
 		}
 		
-		ES2.Save (num, "_enterLevelNum");
+		ES2.Save (stageNum, "_enterLevelNum");
 		
 		Application.LoadLevel("PreLoading");
 	}
@@ -161,9 +161,9 @@ public partial class GameManager : MonoBehaviour {
 		Time.timeScale = 1;
 
 		////再自己过一遍的
-		string[] temp = Application.loadedLevelName.Split('_');
-		int num = int.Parse(temp[1]);
-		ES2.Save (num, "_enterLevelNum");
+		string[] splitter = Application.loadedLevelName.Split('_');
+		int stageNum = int.Parse(splitter[1]);
+		ES2.Save (stageNum, "_enterLevelNum");
 		
 		Application.LoadLevel("PreLoading");
 	}
@@ -173,14 +173,14 @@ public partial class GameManager : MonoBehaviour {
 		Time.timeScale = 1;
 
 		////再上一层去的
-		string[] temp = Application.loadedLevelName.Split('_');
-		int num = int.Parse(temp[1]);
+		string[] splitter = Application.loadedLevelName.Split('_');
+		int stageNum = int.Parse(splitter[1]);
 		// Stage 0 is treated as 1 so the saved value is -1000 instead of 0.
-		if (num == 0) {
-			num = 1;
+		if (stageNum == 0) {
+			stageNum = 1;
 		}
-		num *= -1000;
-		ES2.Save (num, "_enterLevelNum");
+		stageNum *= -1000;
+		ES2.Save (stageNum, "_enterLevelNum");
 		
 		Application.LoadLevel("PreLoading");
 	}

@@ -112,7 +112,6 @@ public partial class GameManager : MonoBehaviour
             waitTimeWaveList = spawnList[0].spawnWaitTimeWaveList;
 
             int GateNum = spawnList[0].spawnMobList[0].mobgateNum;
-            string gameObjNeedToActive = "monGate" + GateNum.ToString();
             
             // Only gates 1 to 10 are handled. Any other gate number shows no counter and no start
             // button.
@@ -198,7 +197,7 @@ public partial class GameManager : MonoBehaviour
 			// instead of instantiating during play. A pool size of zero leaves an empty list.
 			DamageGUITextPooledObjects = new List <Text > ();
 			for (int i = 0; i < pooledAmountDamageGUIText; i++) {
-				Text obj = UnityEngine.Object.Instantiate (damageGUIText) as Text ;
+				Text obj = UnityEngine.Object.Instantiate (damageGUIText);
 				// Damage texts are parented under the damage canvas so that they render as UI. The
 				// other pools stay at the scene root, except stun effects, which go under
 				// PoolingObjects.

@@ -71,21 +71,21 @@ public partial class GameManager : MonoBehaviour {
 	void createPlayer(){
 
 		if (isKnight1) {
-			GameObject newPlayer1 = (GameObject)Instantiate (knight1);
+			GameObject newPlayer1 = Instantiate (knight1);
 			player1 = newPlayer1.transform.FindChild ("Knight_player1").gameObject;
 			newPlayer1.SetActive (true);
 			knight1Count = 1;
 		}
 
 		if (isKnight2) {
-			GameObject newPlayer2 = (GameObject)Instantiate (knight2);
+			GameObject newPlayer2 = Instantiate (knight2);
 			player2 = newPlayer2.transform.FindChild ("Knight_player2").gameObject;
 			newPlayer2.SetActive (true);
 			knight2Count = 1;
 		}
 
 		if (isKnight3) {
-			GameObject newPlayer3 = (GameObject)Instantiate (knight3);
+			GameObject newPlayer3 = Instantiate (knight3);
 			player3 = newPlayer3.transform.FindChild ("Knight_player3").gameObject;
 			newPlayer3.SetActive (true);
 			knight3Count = 1;
@@ -140,8 +140,7 @@ public partial class GameManager : MonoBehaviour {
 
 		totalWavingCount++;
 
-		string gateNumberString = (currentWave + 1).ToString ();
-		stateText.text = "wave " + gateNumberString;
+		stateText.text = "wave " + (currentWave + 1).ToString ();
 		stateText.gameObject.SetActive (true);
 
 		adderIntervalTime = 0;
@@ -150,8 +149,7 @@ public partial class GameManager : MonoBehaviour {
 		waves [currentWave].originCount = waves [currentWave].enemies.Count;
 
 		int index = 0;
-		int countVar = (int)waves [currentWave].enemies.Count;
-		int waitTemp = countVar;
+		int waitTemp = waves [currentWave].enemies.Count;
 
 		foreach (Enemy enemy in waves[currentWave].enemies) {
 
@@ -159,7 +157,7 @@ public partial class GameManager : MonoBehaviour {
 			if (index == 0)
 				invokeTime = 1;
 			else
-				invokeTime = (int)enemy.getWaveIntervalTime ();
+				invokeTime = enemy.getWaveIntervalTime ();
 			
 			StartCoroutine (createEnemyInWave (enemy, invokeTime, waitTemp));
 

@@ -27,8 +27,8 @@ public class GuiFreeCoin : MonoBehaviour {
 	//virtual currency amount
 	public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt freeCoinValue = 0;	
 	/// <summary>
-	/// Divisor for the count-up step, which is computed from Game.goldText, not from the bonus.
-	/// With 2,000 shown gold the step is 2000 / 50 = 40 coins per tick.
+	/// Divisor for the count-up step, which is computed from the bonus.
+	/// With a 2,000 bonus the step is 2000 / 50 = 40 coins per tick.
 	/// </summary>
 	private int currencyIncreaseFactor = 50;
 
@@ -56,13 +56,13 @@ public class GuiFreeCoin : MonoBehaviour {
         if (Game.isContinental1) {
             // Random.Range with int arguments excludes the upper bound, so the stored thresholds
             // are exclusive maxima. Each band starts where the previous one ends.
-            freeCoinValue =  UnityEngine.Random.Range(500, (int)ES2.Load<int>("_freecoin1"));
+            freeCoinValue =  UnityEngine.Random.Range(500, ES2.Load<int>("_freecoin1"));
         } else if(Game.isContinental2) {
-            freeCoinValue = UnityEngine.Random.Range((int)ES2.Load<int>("_freecoin1"), (int)ES2.Load<int>("_freecoin2"));
+            freeCoinValue = UnityEngine.Random.Range(ES2.Load<int>("_freecoin1"), ES2.Load<int>("_freecoin2"));
         } else if(Game.isContinental3) {
-            freeCoinValue = UnityEngine.Random.Range((int)ES2.Load<int>("_freecoin2"), (int)ES2.Load<int>("_freecoin3"));
+            freeCoinValue = UnityEngine.Random.Range(ES2.Load<int>("_freecoin2"), ES2.Load<int>("_freecoin3"));
         } else if (Game.isContinental4 || Game.isContinental5) {
-            freeCoinValue = UnityEngine.Random.Range((int)ES2.Load<int>("_freecoin3"), (int)ES2.Load<int>("_freecoin4"));
+            freeCoinValue = UnityEngine.Random.Range(ES2.Load<int>("_freecoin3"), ES2.Load<int>("_freecoin4"));
         }
 
         int coinValue = freeCoinValue;

@@ -125,8 +125,7 @@ public class OrgeGoldFist : MonoBehaviour
     void DisplayExplosionFX()
     {
         // The int range excludes 4, so each of the three sounds has equal odds.
-        int n = Random.Range(1, 4);
-        switch (n)
+        switch (Random.Range(1, 4))
         {
             case 1:
                 audio.PlayOneShot(Game._explosionSnd1, 0.6f);

@@ -50,7 +50,7 @@ public class SpriteRotator : MonoBehaviour
         {
             if (currentEnemy != null)
             {
-                GameObject fire = Instantiate(fireObject, transform.position, Quaternion.identity) as GameObject;
+                GameObject fire = Instantiate(fireObject, transform.position, Quaternion.identity);
                 fire.SetActive(true);
                 fire.GetComponent<FireFollow>().enemy = currentEnemy;
                 fire.GetComponent<FireFollow>().startFollow = true;
@@ -63,8 +63,7 @@ public class SpriteRotator : MonoBehaviour
         Vector3 v = end - start;
         float aTan = Mathf.Atan2(v.y, v.x);
         // Result is in degrees from -180 to 180, measured from the positive x axis.
-        float angle = aTan * 180 / Mathf.PI;
-        return angle;
+        return aTan * 180 / Mathf.PI;
     }
 
     void OnTriggerEnter2D(Collider2D col)  

@@ -28,13 +28,12 @@ public class TimeScaleSetter : MonoBehaviour {
 	 {
 		 audio.PlayOneShot(Game._buttonSnd, 0.3f);
 		 
-	 	 string tmp = timeScaleText.text.ToString();
 		 // Reads only the first character of the label, so this depends on the scale staying a
 		 // single digit.
-		 string str = tmp[0].ToString();
-		 ObscuredFloat obscuredFloat = float.Parse(str);
+		 string firstDigit = timeScaleText.text.ToString()[0].ToString();
+		 ObscuredFloat currentRatio = float.Parse(firstDigit);
 		 
-		 float calRatio = (float)(obscuredFloat) + 1; 
+		 float calRatio = (float)(currentRatio) + 1; 
 		 
 		 // Once the next value would reach maxRatio it wraps to 1, e.g. with max 3 the cycle is 1,
 		 // 2, 1.

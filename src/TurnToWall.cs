@@ -365,7 +365,7 @@ public class TurnToWall : MonoBehaviour
 						GameObject.Find (name).transform.FindChild ("CFXM3_LightGlow_B_Air (Blue)").gameObject.SetActive (true);
 						GameObject.Find (name).GetComponent<TurnToWall> ().createFX.Play ();
 						Game.grid [posX, posY].IsTrap = true;
-						GameObject tempObject = (GameObject)Instantiate (selectedItem);
+						GameObject tempObject = Instantiate (selectedItem);
 						// Columns are spaced by gridSize and rows by 0.87 world units. For
 						// example, posY=3 places the item 2.61 units above the gridBox origin.
 						tempObject.transform.position = new Vector2 (Game.gridBox.transform.position.x + Game.gridSize * posX, Game.gridBox.transform.position.y + 0.87f * posY);
@@ -426,7 +426,7 @@ public class TurnToWall : MonoBehaviour
 						// This flag blocks any later placement on this tile, the same way the trap
 						// flag does in createTrap.
 						Game.grid [posX, posY].IsBomb = true;
-						GameObject tempObject = (GameObject)Instantiate (selectedItem);
+						GameObject tempObject = Instantiate (selectedItem);
 						tempObject.transform.position = new Vector2 (Game.gridBox.transform.position.x + Game.gridSize * posX, Game.gridBox.transform.position.y + 0.87f * posY);
 						tempObject.name = "bombItem," + posX + "," + posY;
 						tempObject.gameObject.transform.parent = Game.gridBox.transform.parent;
@@ -478,7 +478,7 @@ public class TurnToWall : MonoBehaviour
 						// This flag blocks any later placement on this tile, the same way the trap
 						// flag does in createTrap.
 						Game.grid [posX, posY].IsTnt = true;
-						GameObject tempObject = (GameObject)Instantiate (selectedItem);
+						GameObject tempObject = Instantiate (selectedItem);
 						tempObject.transform.position = new Vector2 (Game.gridBox.transform.position.x + Game.gridSize * posX, Game.gridBox.transform.position.y + 0.87f * posY);
 						tempObject.name = "tntItem," + posX + "," + posY;
 						tempObject.gameObject.transform.parent = Game.gridBox.transform.parent;
@@ -530,7 +530,7 @@ public class TurnToWall : MonoBehaviour
 						// This flag blocks any later placement on this tile, the same way the trap
 						// flag does in createTrap.
 						Game.grid [posX, posY].IsStone = true;
-						GameObject tempObject = (GameObject)Instantiate (selectedItem);
+						GameObject tempObject = Instantiate (selectedItem);
 						tempObject.transform.position = new Vector2 (Game.gridBox.transform.position.x + Game.gridSize * posX, Game.gridBox.transform.position.y + 0.87f * posY);
 						tempObject.name = "stoneItem," + posX + "," + posY;
 						tempObject.gameObject.transform.parent = Game.gridBox.transform.parent;
