@@ -90,13 +90,13 @@ public class BulletKnight : MonoBehaviour {
 				isHit = true;
 				// -- reduce power of the enemy
 				objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().reducePower(hitFactor, gameObject, criticalHitProbability, criticalHitDamageRatio);
-				int a = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.x;
-				int b = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.y;
+				int x = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.x;
+				int y = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.y;
 
 				// The enemy's grid position becomes the name of a grid cell object, for example
 				// 3,2 gives "3,2". A cell with exactly that name must exist for the explosion
 				// lookups to find it.
-				string clickedGridName = string.Format("{0:G},{1:G}", a, b);
+				string clickedGridName = string.Format("{0:G},{1:G}", x, y);
 				
 				// The int overload excludes the maximum, so this gives 0 or 1 and each effect is
 				// picked half the time.

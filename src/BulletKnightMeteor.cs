@@ -89,13 +89,13 @@ public class BulletKnightMeteor : MonoBehaviour
 				// -- reduce power
 				objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().reducePower(hitFactor, gameObject, criticalHitProbability, criticalHitDamageRatio);
 				
-				int a = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.x;
-				int b = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.y;
+				int x = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.x;
+				int y = objectCollidersInRadius[i].gameObject.GetComponent<EnemyAStar>().currentGridPosition.y;
 
 				// The enemy's grid position becomes the name of a grid cell object, for example
 				// 4,1 gives "4,1". A cell with exactly that name must exist for the explosions to
 				// be placed.
-				string clickedGridName = string.Format("{0:G},{1:G}", a, b);
+				string clickedGridName = string.Format("{0:G},{1:G}", x, y);
 				
 				// Gives 0 or 1, so each explosion effect is picked half the time.
 				int rangeIndex = Random.Range(0,2);

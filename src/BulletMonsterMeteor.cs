@@ -113,13 +113,13 @@ public class BulletMonsterMeteor : MonoBehaviour
 				objectCollidersInRadius[i].gameObject.GetComponent<PlayerAStar>().reducePower(hitFactor, gameObject, criticalHitProbability, criticalHitDamageRatio);
 
 
-				int a = objectCollidersInRadius[i].gameObject.GetComponent<PlayerAStar>().currentGridPosition.x;
-				int b = objectCollidersInRadius[i].gameObject.GetComponent<PlayerAStar>().currentGridPosition.y;
+				int x = objectCollidersInRadius[i].gameObject.GetComponent<PlayerAStar>().currentGridPosition.x;
+				int y = objectCollidersInRadius[i].gameObject.GetComponent<PlayerAStar>().currentGridPosition.y;
 
 				// The hero's grid position becomes the name of a grid cell object, for example 2,5
 				// gives "2,5". A cell with exactly that name must exist for the explosions to be
 				// placed.
-				string clickedGridName = string.Format("{0:G},{1:G}", a, b);
+				string clickedGridName = string.Format("{0:G},{1:G}", x, y);
 				
 				// Gives 0 or 1, so each explosion effect is picked half the time.
 				int rangeIndex = Random.Range(0,2);

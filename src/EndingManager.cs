@@ -21,9 +21,9 @@ public class EndingManager : MonoBehaviour {
 		// Scrolls upSpeed units per frame, so speed depends on frame rate; from -2103 to 1900 at 1
 		// takes 4003 frames.
 		if (contentTextObj.transform.localPosition.y < stopPos){
-			Vector3 movDir = contentTextObj.transform.localPosition;
-			movDir.y += upSpeed;
-			contentTextObj.transform.localPosition = movDir;
+			Vector3 scrollPos = contentTextObj.transform.localPosition;
+			scrollPos.y += upSpeed;
+			contentTextObj.transform.localPosition = scrollPos;
 		}
 		else if (isEnding){
 			moveToTitle();

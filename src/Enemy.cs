@@ -17,7 +17,7 @@ public abstract class Enemy {
 
 	public abstract int getLocalId();
 
-    public abstract int setGateNumber(int num);
+    public abstract int setGateNumber(int gateNumber);
 
     public abstract int getGateNumber();
 

@@ -26,12 +26,12 @@ public class Gem : MonoBehaviour {
 		float radius = 4;
 		// Only colliders on the Player layer within 4 units are checked; the tag test then keeps
 		// the three player characters.
-		Collider2D[] gems = Physics2D.OverlapCircleAll (gemPosition, radius, 1 << LayerMask.NameToLayer ("Player"));
-		for (int i = 0; i < gems.Length; i++) {
-			if(gems[i].gameObject.tag == "player1" || 
-			   gems[i].gameObject.tag == "player2" ||
-			   gems[i].gameObject.tag == "player3" ){
-				currentEnemy = gems[i].gameObject;
+		Collider2D[] hitColliders = Physics2D.OverlapCircleAll (gemPosition, radius, 1 << LayerMask.NameToLayer ("Player"));
+		for (int i = 0; i < hitColliders.Length; i++) {
+			if(hitColliders[i].gameObject.tag == "player1" || 
+			   hitColliders[i].gameObject.tag == "player2" ||
+			   hitColliders[i].gameObject.tag == "player3" ){
+				currentEnemy = hitColliders[i].gameObject;
 				CancelInvoke("findKnight");
 				StartCoroutine("moveToKnight");
 				break;

@@ -216,8 +216,8 @@ public class LevelManager : MonoBehaviour {
 				case 8: case 15: case 22:
 					// The handler is attached right after creation, so OnRatePopUpClose receives
 					// the result of each pop-up created here.
-					AndroidRateUsPopUp rateUs1 = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
-					rateUs1.ActionComplete += OnRatePopUpClose;
+					AndroidRateUsPopUp rateUs = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
+					rateUs.ActionComplete += OnRatePopUpClose;
 					break;
 
 				default:
@@ -228,8 +228,8 @@ public class LevelManager : MonoBehaviour {
 			if(ES2.Load<bool>("_reviewState") == false) {
 				switch(ES2.Load<int>("_hardStage")) {
 				case 8: case 15: case 22:
-					AndroidRateUsPopUp rateUs1 = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
-					rateUs1.ActionComplete += OnRatePopUpClose;
+					AndroidRateUsPopUp rateUs = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
+					rateUs.ActionComplete += OnRatePopUpClose;
 					break;
 					
 				default:
@@ -240,8 +240,8 @@ public class LevelManager : MonoBehaviour {
 			if(ES2.Load<bool>("_reviewState") == false) {
 				switch(ES2.Load<int>("_extremeStage")) {
 				case 8: case 15: case 22:
-					AndroidRateUsPopUp rateUs1 = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
-					rateUs1.ActionComplete += OnRatePopUpClose;
+					AndroidRateUsPopUp rateUs = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
+					rateUs.ActionComplete += OnRatePopUpClose;
 					break;
 					
 				default:
@@ -276,135 +276,135 @@ public class LevelManager : MonoBehaviour {
 		}
 		// Stays 0 for stage 0 and for values outside 1 to 29. The subtraction below then leaves
 		// the content's y unchanged.
-		float contentYpos = 0;
+		float stageBtnYpos = 0;
 		// The content's own y is read before it is moved. All positions here are world space, so
 		// the result depends on where the scene places the content when the map opens.
-		float destContentYpos = contentObj.transform.position.y;
+		float oldContentYpos = contentObj.transform.position.y;
 
 		// Picks the world y of the current stage's button. Stage 0 has no case here.
 		switch(currentStage) {
 		case 1:
-			contentYpos = btnLevel1.transform.position.y;
+			stageBtnYpos = btnLevel1.transform.position.y;
 			break;
 
 		case 2:
-			contentYpos = btnLevel2.transform.position.y;
+			stageBtnYpos = btnLevel2.transform.position.y;
 			break;
 
 		case 3:
-			contentYpos = btnLevel3.transform.position.y;
+			stageBtnYpos = btnLevel3.transform.position.y;
 			break;
 
 		case 4:
-			contentYpos = btnLevel4.transform.position.y;
+			stageBtnYpos = btnLevel4.transform.position.y;
 			break;
 
 		case 5:
-			contentYpos = btnLevel5.transform.position.y;
+			stageBtnYpos = btnLevel5.transform.position.y;
 			break;
 
 		case 6:
-			contentYpos = btnLevel6.transform.position.y;
+			stageBtnYpos = btnLevel6.transform.position.y;
 			break;
 
 		case 7:
-			contentYpos = btnLevel7.transform.position.y;
+			stageBtnYpos = btnLevel7.transform.position.y;
 			break;
 
 		case 8:
-			contentYpos = btnLevel8.transform.position.y;
+			stageBtnYpos = btnLevel8.transform.position.y;
 			break;
 
 		case 9:
-			contentYpos = btnLevel9.transform.position.y;
+			stageBtnYpos = btnLevel9.transform.position.y;
 			break;
 
 		case 10:
-			contentYpos = btnLevel10.transform.position.y;
+			stageBtnYpos = btnLevel10.transform.position.y;
 			break;
 
 		case 11:
-			contentYpos = btnLevel11.transform.position.y;
+			stageBtnYpos = btnLevel11.transform.position.y;
 			break;
 
 		case 12:
-			contentYpos = btnLevel12.transform.position.y;
+			stageBtnYpos = btnLevel12.transform.position.y;
 			break;
 
 		case 13:
-			contentYpos = btnLevel13.transform.position.y;
+			stageBtnYpos = btnLevel13.transform.position.y;
 			break;
 
 		case 14:
-			contentYpos = btnLevel14.transform.position.y;
+			stageBtnYpos = btnLevel14.transform.position.y;
 			break;
 
 		case 15:
-			contentYpos = btnLevel15.transform.position.y;
+			stageBtnYpos = btnLevel15.transform.position.y;
 			break;
 
 		case 16:
-			contentYpos = btnLevel16.transform.position.y;
+			stageBtnYpos = btnLevel16.transform.position.y;
 			break;
 
 		case 17:
-			contentYpos = btnLevel17.transform.position.y;
+			stageBtnYpos = btnLevel17.transform.position.y;
 			break;
 
 		case 18:
-			contentYpos = btnLevel18.transform.position.y;
+			stageBtnYpos = btnLevel18.transform.position.y;
 			break;
 
 		case 19:
-			contentYpos = btnLevel19.transform.position.y;
+			stageBtnYpos = btnLevel19.transform.position.y;
 			break;
 
 		case 20:
-			contentYpos = btnLevel20.transform.position.y;
+			stageBtnYpos = btnLevel20.transform.position.y;
 			break;
 
 		case 21:
-			contentYpos = btnLevel21.transform.position.y;
+			stageBtnYpos = btnLevel21.transform.position.y;
 			break;
 
 		case 22:
-			contentYpos = btnLevel22.transform.position.y;
+			stageBtnYpos = btnLevel22.transform.position.y;
 			break;
 
 		case 23:
-			contentYpos = btnLevel23.transform.position.y;
+			stageBtnYpos = btnLevel23.transform.position.y;
 			break;
 
 		case 24:
-			contentYpos = btnLevel24.transform.position.y;
+			stageBtnYpos = btnLevel24.transform.position.y;
 			break;
 
 		case 25:
-			contentYpos = btnLevel25.transform.position.y;
+			stageBtnYpos = btnLevel25.transform.position.y;
 			break;
 
 		case 26:
-			contentYpos = btnLevel26.transform.position.y;
+			stageBtnYpos = btnLevel26.transform.position.y;
 			break;
 
 		case 27:
-			contentYpos = btnLevel27.transform.position.y;
+			stageBtnYpos = btnLevel27.transform.position.y;
 			break;
 
 		// 29 has no button of its own, so it scrolls to the last one.
 		case 28: case 29:
-			contentYpos = btnLevel28.transform.position.y;
+			stageBtnYpos = btnLevel28.transform.position.y;
 			break;
 
 		default:
 			break;
 		}
 		/* 몇 개 뺄지 결정 */
-		var diffYPos = destContentYpos-contentYpos;
+		var diffYPos = oldContentYpos-stageBtnYpos;
 		// This sets an absolute position, not an offset. X and z are forced to 0, and y becomes
 		// the content's old y minus the current stage button's world y. Example: content at y 3
 		// and button at y 15 give content y -12, a shift of -15, so a button that moves with the
-		// content ends at world y 0. For stage 0, or any stage with no case above, contentYpos
+		// content ends at world y 0. For stage 0, or any stage with no case above, stageBtnYpos
 		// stays 0 and the content keeps its y, but x and z are still reset to 0.
 		contentObj.transform.position = new Vector3(0, diffYPos ,0);
 

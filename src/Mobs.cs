@@ -50,10 +50,10 @@ public class Mobs : Enemy
 
     }
 
-    public override int setGateNumber(int num)
+    public override int setGateNumber(int gateNumber)
     {
-        gateNumber = num;
-        return gateNumber;
+        this.gateNumber = gateNumber;
+        return this.gateNumber;
 
     }
     public override int getGateNumber()

@@ -459,20 +459,20 @@ public class PlayerAStar : MonoBehaviour
         MySolver<MyPathNode, System.Object> aStar = new MySolver<MyPathNode, System.Object>(this.Game.grid);
         var path = aStar.Search(new Vector2(currentX, currentY), new Vector2(endGridPosition.x, endGridPosition.y), null);
 
-        int nextGridPosition = 0;
+        int nodeIndex = 0;
         // The first node of the path is the current cell, so index 1 is the next step. If there is
         // no path, or the path has only one node, nextNode keeps its old value.
         if (path != null)
         {
             foreach (MyPathNode node in path)
             {
-                if (nextGridPosition == 1)
+                if (nodeIndex == 1)
                 {
                     this.nextNode = node;
                     break;
                 }
                     
-                nextGridPosition++;
+                nodeIndex++;
             }
         }
     }

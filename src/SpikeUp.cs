@@ -45,9 +45,9 @@ public class SpikeUp : MonoBehaviour
 	{
 		// The offset is one tenth of a cell, applied left on x and up on y; with gridSize 1 and
 		// cell (2,3) the point is box + (1.9, 3.1).
-		float halfStone = Game.gridSize * 0.1f; 
-		float setX = Game.gridBox.transform.position.x + Game.gridSize * x - halfStone;
-		float setY = Game.gridBox.transform.position.y + Game.gridSize * y + halfStone;
+		float offset = Game.gridSize * 0.1f; 
+		float setX = Game.gridBox.transform.position.x + Game.gridSize * x - offset;
+		float setY = Game.gridBox.transform.position.y + Game.gridSize * y + offset;
 
 		return new Vector2(setX, setY);
 	}

@@ -196,23 +196,23 @@ public class Tnt : MonoBehaviour
             int curY = int.Parse(words[2]);
 
 
-            // Despite the names, the horizontal cells are x-2, x-1, x+1 and x+2, and the vertical
-            // ones y-2, y-1, y+1 and y+2, so effects fill a plus shape two cells deep.
-            int prevX = curX - 2;
-            int nextX = curX - 1;
-            int next_nextX = curX + 1;
-            int next_next_nextX = curX + 2;
+            // The horizontal cells are x-2, x-1, x+1 and x+2, and the vertical ones y-2, y-1, y+1
+            // and y+2, so effects fill a plus shape two cells deep.
+            int prev_prevX = curX - 2;
+            int prevX = curX - 1;
+            int nextX = curX + 1;
+            int next_nextX = curX + 2;
 
             int prev_prevY = curY - 2;
             int prevY = curY - 1;
             int nextY = curY + 1;
             int next_nextY = curY + 2;
 
+            string prev_prev = string.Format("{0:G},{1:G}", prev_prevX, curY);
             string prev = string.Format("{0:G},{1:G}", prevX, curY);
-            string next = string.Format("{0:G},{1:G}", nextX, curY);
             string current = string.Format("{0:G},{1:G}", curX, curY);
+            string next = string.Format("{0:G},{1:G}", nextX, curY);
             string next_next = string.Format("{0:G},{1:G}", next_nextX, curY);
-            string next_next_next = string.Format("{0:G},{1:G}", next_next_nextX, curY);
 
 
 
@@ -223,11 +223,11 @@ public class Tnt : MonoBehaviour
             
 
 
-            GameObject obj_prev_prev = GameObject.Find(prev);
-            GameObject obj_prev = GameObject.Find(next);
+            GameObject obj_prev_prev = GameObject.Find(prev_prev);
+            GameObject obj_prev = GameObject.Find(prev);
             GameObject obj_current = GameObject.Find(current);
-            GameObject obj_next = GameObject.Find(next_next);
-            GameObject obj_next_next = GameObject.Find(next_next_next);
+            GameObject obj_next = GameObject.Find(next);
+            GameObject obj_next_next = GameObject.Find(next_next);
 
             GameObject obj_top_top = GameObject.Find(top_top);
             GameObject obj_top = GameObject.Find(top);
@@ -239,22 +239,22 @@ public class Tnt : MonoBehaviour
             // the map are skipped.
             if (UnityEngine.Random.Range(0,2) == 0) {
                 if(obj_prev_prev != null) {
-                    DisplayExplosionFX(prev);
+                    DisplayExplosionFX(prev_prev);
                 }
             } else {
                 if(obj_prev_prev != null) {
-                    DisplayExplosionTextFX(prev);
+                    DisplayExplosionTextFX(prev_prev);
                 }
             }
 
 
             if (UnityEngine.Random.Range(0,2) == 0) {
                 if(obj_prev != null) {
-                    DisplayExplosionFX(next);
+                    DisplayExplosionFX(prev);
                 }
             } else {
                 if(obj_prev != null) {
-                    DisplayExplosionTextFX(next);
+                    DisplayExplosionTextFX(prev);
                 }
             }
 
@@ -271,21 +271,21 @@ public class Tnt : MonoBehaviour
 
             if (UnityEngine.Random.Range(0,2) == 0) {
                 if(obj_next != null) {
-                    DisplayExplosionFX(next_next);
+                    DisplayExplosionFX(next);
                 }
             } else {
                 if(obj_next != null) {
-                    DisplayExplosionTextFX(next_next);
+                    DisplayExplosionTextFX(next);
                 }
             }
 
             if (UnityEngine.Random.Range(0,2) == 0) {
                 if(obj_next_next != null) {
-                    DisplayExplosionFX(next_next_next);
+                    DisplayExplosionFX(next_next);
                 }
             } else {
                 if(obj_next_next != null) {
-                    DisplayExplosionTextFX(next_next_next);
+                    DisplayExplosionTextFX(next_next);
                 }
             }
             if (UnityEngine.Random.Range(0,2) == 0) {

@@ -195,7 +195,7 @@ public class TouchCamera : MonoBehaviour {
                 if (GetComponent<Camera>().orthographicSize >= 13.9f)
                 {
                     GetComponent<Camera>().orthographicSize = Mathf.Min(GetComponent<Camera>().orthographicSize, 13.9f);
-                    transform.position = new Vector3(0, 0, -16);
+                    transform.position = originPosition;
 
                 }
                 transform.position -= transform.TransformDirection((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y);
